@@ -1,0 +1,8 @@
+using Hive.Market.UI.Handlers;
+
+namespace Hive.Market.UI.VelbeZo
+{  
+  public class VideoHandlerGroup: ProductHandlerGroup
+  {    
+  }
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class RecordLabel : MonoBehaviour
+{
+    public TextLabel Label;
+
+    private void Start()
+    {
+        Player plr = Player.Instance;
+        int level = plr.Records[plr.PlayedLocation];
+
+        Label.Text = Player.RecordList.ToTextMeters(level);
+
+        // The record height in level units is used directly as the marker's y position. A record
+        // of 0 hides the marker.
+        transform.localPosition = new Vector3(0, level, transform.localPosition.z);
+        if (level == 0)
+            gameObject.SetActive(false);
+    }
+}

@@ -1,0 +1,11 @@
+using Hive;
+using Hive.NativeDialogs;
+using NoAdsStore;
+using UnityEngine;
+
+/// <summary>
+/// Has no members of its own beyond Dialog.
+/// </summary>
+public class RemoveAdsDialog : Dialog
+{
+}

@@ -1,0 +1,27 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+namespace Styles
+{
+	public class StyleChanger : MonoBehaviour
+	{
+		public GameObject Background;
+
+		public void Run(Style style)
+		{
+			// Includes inactive children only if they are active; GetComponentsInChildren skips
+			// inactive ones by default.
+			Styler[] scripts = gameObject.GetComponentsInChildren<Styler> ();
+			foreach (var script in scripts)
+				ExecuteEvents.Execute<IStyleChangeHandler>(
+					script.gameObject, null, 
+					(o, data) => o.SetStyle(style, false));
+
+			// The background may sit outside this hierarchy, so it is styled separately.
+			if(Background != null)
+				ExecuteEvents.Execute<IStyleChangeHandler>(
+					Background, null, 
+					(o, data) => o.SetStyle(style, false));
+		}
+	}
+}

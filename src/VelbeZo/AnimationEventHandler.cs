@@ -1,0 +1,18 @@
+using UnityEngine;
+using UnityEngine.Events;
+
+namespace VelbeZo
+{
+  public class AnimationEventHandler : MonoBehaviour
+  {
+    public UnityEvent OnCall;
+
+    public void Call()
+    {
+      if (OnCall != null)
+      {
+        OnCall.Invoke();
+      }
+    }
+  }
+}
