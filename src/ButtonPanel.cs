@@ -32,7 +32,7 @@ public class ButtonPanel : MonoBehaviour
 	void FreeBug() {
 		SceneManager.Instance.SwitchScene(
 			from: new AnimationOutTransition(gameObject.scene, "AnimationOut", isSaveData: true),
-			to: new AnimationInTransition("OpenBug", animationName: "AnimationIn", isSaveData: true)
+			to: new AnimationInTransition("OpenBug", animation: "AnimationIn", isSaveData: true)
 		);
 		// Outside the main menu, the menu scene is loaded as well so there is somewhere to return
 		// to from the unlock scene.

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using Hive;
 using Hive.Market;
-using Hive.Market.Data;
 using Hive.GameCenter;
 
 public class DebugOptions : SceneScreen {
@@ -77,7 +76,7 @@ public class DebugOptions : SceneScreen {
             {
                
             },
-            cancelResult: "CANCELED"
+            cancel: "CANCELED"
             );
 
         DialogManager.Instance.OpenDialog(intention);

@@ -3,6 +3,7 @@
 using Hive;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using SceneManager = UnityEngine.SceneManagement.SceneManager;
 
 #endregion //Using Directives
 

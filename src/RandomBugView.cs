@@ -1,6 +1,5 @@
 using System;
 using Hive;
-using Hive.Utils;
 using VelbeZo.Gameplay;
 using Tween;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using Hive;
 using Hive.NativeDialogs;
-using NoAdsStore;
 using UnityEngine;
 
 /// <summary>

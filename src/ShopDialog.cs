@@ -1,6 +1,5 @@
 using Hive;
 using Hive.NativeDialogs;
-using NoAdsStore;
 using UnityEngine;
 
 public class ShopDialog : Dialog 
@@ -13,7 +12,7 @@ public class ShopDialog : Dialog
 	}
 
 	public void OnBuyDoubleCoins() {
-		AdHelper.SetBuyDoubleCoins();
+		AdHelper.SetBuyDoubleCoins(false);
 	}
 
 	public void OnBuyUnlockLocations() {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SavedBodyParts.Snapshots;
 using VelbeZo;
 
 namespace SavedBodyParts

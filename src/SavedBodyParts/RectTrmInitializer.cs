@@ -1,5 +1,5 @@
 using UnityEngine;
-using SavedBodyParts.Snapshots;
+using static SavedBodyParts.Snapshots;
 using VelbeZo;
 using UnityEngine.UI;
 

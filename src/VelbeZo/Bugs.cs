@@ -5,7 +5,6 @@ using DebugEditor = UnityEngine.Debug;
 
 using System;
 using VelbeZo.Gameplay;
-using UnityEngine.Assertions;
 
 namespace VelbeZo
 {

@@ -2,6 +2,7 @@ using Hive;
 using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using SceneManager = Hive.SceneManager;
 
 namespace VelbeZo {
 	/// <summary>
@@ -126,7 +127,7 @@ namespace VelbeZo {
 								break;
 						}
 					},
-					cancelResult: "CANCELED");
+					cancel: "CANCELED");
 
 			DialogManager.Instance.OpenDialog(intention);
 		}
@@ -167,7 +168,7 @@ namespace VelbeZo {
 						{
 							bool r = Player.Instance.Bundle.Show(cb);
 							if (!r)
-								NativeDialogs.RateDialog.Show();
+								Hive.NativeDialogs.RateDialog.Show();
 						};
 						// When a first free bug is pending, that flow replaces cb1 entirely;
 						// otherwise cb1 runs.
@@ -176,7 +177,7 @@ namespace VelbeZo {
 							true,
 							cb1);
                     },
-                    cancelResult: "CANCELED",
+                    cancel: "CANCELED",
                     onPopup:(scene) =>
                     {
                         // On a new record, the preview photo is reparented into the fail dialog's

@@ -1,6 +1,8 @@
 using VelbeZo;
 using Hive;
 using UnityEngine;
+using UnityEngine.SceneManagement;
+using Tween;
 using System;
 namespace VelbeZo {
     [SceneName("Loading")]

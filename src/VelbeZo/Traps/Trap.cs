@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using BitStrap;
 using VelbeZo.Traps.Controls;
-using VelbeZo.Traps.Lib;
 using VelbeZo.Traps.Parameters;
 using UnityEngine;
 

@@ -1,0 +1,10 @@
+using System;
+
+namespace Hive.Market
+{
+  public interface IRestoreService
+  {
+    string Tag { get; }
+    void GetData(Action<string, string[]> cb);
+  }
+}

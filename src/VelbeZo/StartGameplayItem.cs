@@ -1,0 +1,32 @@
+using System;
+using Tween;
+using UnityEngine;
+
+namespace VelbeZo
+{
+	/// <summary>
+	/// The start-of-run sign: it pops in, holds and shrinks away, then the run goes on. It runs on
+	/// unscaled time, as the game is paused while it plays. The first run starts once the scene is
+	/// up.
+	/// </summary>
+	public class StartGameplayItem : MonoBehaviour
+	{
+		public float HoldTime = 0.5f;
+
+		void Start()
+		{
+			GameplayRoot.Instance.Pause = false;
+		}
+
+		public void Play(Action onComplete)
+		{
+			transform.localScale = new Vector3(0f, 0f, 1f);
+			transform.RunTween(new Sequence(
+				new EaseBackOut(new ScaleTo(1f, 1f, 0.3f)),
+				new Delay(HoldTime),
+				new EaseExponentialIn(new ScaleTo(0f, 0f, 0.2f)),
+				new InvokeAction(() => onComplete())
+			), TimeMode.UNSCALED_TIME);
+		}
+	}
+}

@@ -1,0 +1,6 @@
+namespace VelbeZo {
+    public enum TweenTag {
+        Show,
+        Hide
+    }
+}
