@@ -22,9 +22,9 @@ namespace VelbeZo
 		{
 			transform.localScale = new Vector3(0f, 0f, 1f);
 			transform.RunTween(new Sequence(
-				new EaseBackOut(new ScaleTo(1f, 1f, 0.3f)),
+				new EaseBackOut(new ScaleTo(1f, 1f, 0.25f)),
 				new Delay(HoldTime),
-				new EaseExponentialIn(new ScaleTo(0f, 0f, 0.2f)),
+				new EaseExponentialIn(new ScaleTo(0f, 0f, 0.25f)),
 				new InvokeAction(() => onComplete())
 			), TimeMode.UNSCALED_TIME);
 		}

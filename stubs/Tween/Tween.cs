@@ -170,11 +170,12 @@ namespace Tween
 
         internal override void Seek(float t)
         {
+            bool end = t >= Duration;
             for (; _i < _items.Length; _i++, _begun = false)
             {
                 var x = _items[_i];
                 if (!_begun) { x.Begin(Target); _begun = true; }
-                if (t - _at < x.Duration) { x.Seek(t - _at); return; }
+                if (!end && t - _at < x.Duration) { x.Seek(t - _at); return; }
                 x.Seek(x.Duration);
                 _at += x.Duration;
             }

@@ -53,7 +53,7 @@ namespace UnityEngine
 
         internal Component Attach(Type type)
         {
-            if (type == typeof(Transform) && (object)trm != null) return trm;
+            if (typeof(Transform).IsAssignableFrom(type) && type.IsInstanceOfType(trm)) return trm;
             var c = (Component)Activator.CreateInstance(type, true);
             c.go = this;
             if (c is Transform t)

@@ -120,7 +120,7 @@ namespace UnityEngine
                 foreach (RequireComponent r in c.GetType().GetCustomAttributes(typeof(RequireComponent), true))
                     foreach (var t in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
                         if (t != null && go.GetComponent(t) == null) go.Attach(t);
-            foreach (var (c, ce) in list) Set(go.GetComponent(c.GetType()) ?? c, ce, root);
+            foreach (var (c, ce) in list) Set(c.destroyed ? go.trm : c, ce, root);
             if (e.TryGetProperty("children", out var ch))
                 foreach (var c in ch.EnumerateArray()) Build(c, "GameObject", go.trm, root);
             return go;
