@@ -18,15 +18,32 @@ namespace VelbeZo
 			GameplayRoot.Instance.Pause = false;
 		}
 
+		Action _onComplete;
+
 		public void Play(Action onComplete)
 		{
+			_onComplete = onComplete;
 			transform.localScale = new Vector3(0f, 0f, 1f);
 			transform.RunTween(new Sequence(
 				new EaseBackOut(new ScaleTo(1f, 1f, 0.25f)),
 				new Delay(HoldTime),
 				new EaseExponentialIn(new ScaleTo(0f, 0f, 0.25f)),
-				new InvokeAction(() => onComplete())
+				new InvokeAction(Complete)
 			), TimeMode.UNSCALED_TIME);
+		}
+
+		// Unloaded mid-play (Exit from pause), the sign still ends the pause, so time runs in the menu.
+		void OnDestroy()
+		{
+			Complete();
+		}
+
+		void Complete()
+		{
+			var onComplete = _onComplete;
+			_onComplete = null;
+			if (onComplete != null)
+				onComplete();
 		}
 	}
 }

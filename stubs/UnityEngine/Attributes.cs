@@ -9,9 +9,8 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1, m_Type2;
-        public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) : this(requiredComponent) { m_Type1 = requiredComponent2; }
+        internal readonly Type type;
+        public RequireComponent(Type requiredComponent) { type = requiredComponent; }
     }
 
     public class DisallowMultipleComponent : Attribute { }
@@ -28,12 +27,10 @@ namespace UnityEngine
         public ContextMenu(string itemName) { }
     }
 
-    public class PropertyAttribute : Attribute { }
-
-    public class HeaderAttribute : PropertyAttribute
+    public class HeaderAttribute : Attribute
     {
         public HeaderAttribute(string header) { }
     }
 
-    public class SpaceAttribute : PropertyAttribute { }
+    public class SpaceAttribute : Attribute { }
 }

@@ -12,9 +12,7 @@ namespace UnityEngine
 
         public GameObject gameObject { get { return go; } }
         public Transform transform { get { return go.trm; } }
-        public string tag { get { return go.tag; } set { go.tag = value; } }
         public T GetComponent<T>() { return go.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return go.GetComponent(type); }
         public T[] GetComponents<T>() { return go.GetComponents<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return go.trm.FindInChildren<T>(includeInactive, null); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { var l = new List<T>(); GetComponentsInChildren(l, includeInactive); return l.ToArray(); }
@@ -51,10 +49,6 @@ namespace UnityEngine
             var m = Host.FindMethod(GetType(), methodName, 0);
             return StartCoroutine((IEnumerator)m.Invoke(this, null));
         }
-
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-        public void StopCoroutine(IEnumerator routine) { Host.StopRoutines(this, routine); }
-        public void StopAllCoroutines() { Host.StopRoutines(this, null); }
-        public static void print(object message) { Debug.Log(message); }
+        public void StopAllCoroutines() { Host.StopRoutines(this); }
     }
 }

@@ -35,28 +35,15 @@ namespace UnityEngine
     {
     }
 
-    public class WaitUntil : YieldInstruction
-    {
-        internal Func<bool> predicate;
-        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-    }
-
-    public class WaitWhile : YieldInstruction
-    {
-        internal Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-    }
-
     public class AsyncOperation : YieldInstruction
     {
         bool _done;
         public bool isDone { get { return _done; } }
-        public float progress { get { return _done ? 1f : 0f; } }
-        public bool allowSceneActivation { get; set; } = true;
         public event Action<AsyncOperation> completed;
 
         protected internal void MarkDone()
         {
+            if (Environment.CurrentManagedThreadId != Host.mainThread) { Host.posted.Enqueue(MarkDone); return; }
             if (_done) return;
             _done = true;
             completed?.Invoke(this);

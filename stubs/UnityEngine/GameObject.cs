@@ -27,8 +27,6 @@ namespace UnityEngine
         public Transform transform { get { return trm; } }
         public GameObject gameObject { get { return this; } }
         public int layer { get; set; }
-        public string tag { get; set; } = "Untagged";
-        public bool activeSelf { get { return active; } }
         public bool activeInHierarchy { get { return !destroyed && active && ((object)trm.parentTrm != null ? trm.parentTrm.gameObject.activeInHierarchy : ownScene != null); } }
         public Scene scene { get { return new Scene(trm.root.gameObject.ownScene); } }
 
@@ -41,11 +39,10 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
-        public Component AddComponent(Type type)
+        internal Component AddComponent(Type type)
         {
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var t in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-                    if (t != null && GetComponent(t) == null) AddComponent(t);
+                if (GetComponent(r.type) == null) AddComponent(r.type);
             var c = Attach(type);
             Host.Refresh(this);
             return c;
@@ -73,7 +70,7 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 
-        public Component GetComponent(Type type)
+        internal Component GetComponent(Type type)
         {
             foreach (var c in components) if (!c.destroyed && type.IsInstanceOfType(c)) return c;
             return null;

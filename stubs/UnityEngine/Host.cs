@@ -1,6 +1,7 @@
 // Host API (not Unity's): drives the engine stand-in's world: frames, messages, destroys, Instantiate copies.
 using System;
 using System.Collections;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -18,6 +19,8 @@ namespace UnityEngine
         static readonly List<Action> later = new List<Action>();
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         static double fixedTime;
+        internal static int mainThread = Environment.CurrentManagedThreadId;
+        internal static readonly ConcurrentQueue<Action> posted = new ConcurrentQueue<Action>();
 
         // Exceptions thrown by messages and coroutines (logged and swallowed as the engine does).
         public static readonly List<Exception> Errors = new List<Exception>();
@@ -34,6 +37,8 @@ namespace UnityEngine
             doomed.Clear();
             later.Clear();
             Errors.Clear();
+            posted.Clear();
+            mainThread = Environment.CurrentManagedThreadId;
             fixedTime = 0;
             Time.Reset();
             SceneManager.Clear();
@@ -48,6 +53,8 @@ namespace UnityEngine
 
         public static void Frame(float seconds)
         {
+            mainThread = Environment.CurrentManagedThreadId;
+            while (posted.TryDequeue(out var done)) Guard(done);
             Time.frameCount++;
             Time.unscaledDeltaTime = seconds;
             Time.deltaTime = seconds * Time.timeScale;
@@ -67,8 +74,12 @@ namespace UnityEngine
             Resume(false);
             Each("LateUpdate");
             Resume(true);
-            foreach (var o in doomed.ToArray()) Destroy(o, true);
-            doomed.Clear();
+            while (doomed.Count > 0)
+            {
+                var list = doomed.ToArray();
+                doomed.Clear();
+                foreach (var o in list) Destroy(o, true);
+            }
             var ops = later.ToArray();
             later.Clear();
             foreach (var op in ops) Guard(op);
@@ -106,7 +117,7 @@ namespace UnityEngine
         {
             if (e is TargetInvocationException t && t.InnerException != null) e = t.InnerException;
             Errors.Add(e);
-            Debug.LogException(e);
+            Debug.LogError(e);
         }
 
         internal static MethodInfo FindMethod(Type type, string name, int argc)
@@ -163,10 +174,9 @@ namespace UnityEngine
             return r;
         }
 
-        internal static void StopRoutines(MonoBehaviour mb, IEnumerator e)
+        internal static void StopRoutines(MonoBehaviour mb)
         {
-            foreach (var r in routines)
-                if ((object)r.owner == mb && (e == null || r.stack.Contains(e))) r.done = true;
+            foreach (var r in routines) if ((object)r.owner == mb) r.done = true;
         }
 
         static void Step(Coroutine r)
@@ -202,8 +212,6 @@ namespace UnityEngine
                     WaitForSecondsRealtime _ => Time.unscaled >= r.until - 1e-6,
                     Coroutine c => c.done,
                     AsyncOperation op => op.isDone,
-                    WaitUntil u => u.predicate(),
-                    WaitWhile ww => !ww.predicate(),
                     _ => true
                 });
                 if (ready) Step(r);
@@ -222,7 +230,7 @@ namespace UnityEngine
                 if (c.awoken) Call(c, "OnDestroy");
                 c.destroyed = true;
                 c.go.components.Remove(c);
-                StopRoutines(c as MonoBehaviour, null);
+                StopRoutines(c as MonoBehaviour);
             }
             else o.destroyed = true;
         }
@@ -265,7 +273,7 @@ namespace UnityEngine
             return objects.Where(g => !g.destroyed && (object)g.trm.parentTrm == null && g.ownScene == s && s != null).ToArray();
         }
 
-        internal static Object Copy(Object original, Transform parent, bool hasParent)
+        internal static Object Copy(Object original, Transform parent)
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
@@ -281,24 +289,19 @@ namespace UnityEngine
             root.objName = src.objName + "(Clone)";
             foreach (var pair in map.ToArray())
                 if (pair.Key is Component && !(pair.Key is Transform)) CopyFields(pair.Key, pair.Value, map, 0);
-            if (hasParent && (object)parent != null)
+            if ((object)parent != null)
             {
                 root.trm.parentTrm = parent;
                 parent.children.Add(root.trm);
             }
-            else
-            {
-                root.ownScene = SceneData.Active;
-                root.trm.localPosition = src.trm.position;
-                root.trm.localRotation = src.trm.rotation;
-            }
+            else root.ownScene = SceneData.Active;
             Refresh(root);
             return map[original];
         }
 
         static GameObject Clone(GameObject src, Dictionary<Object, Object> map)
         {
-            var go = new GameObject(src.objName, null) { active = src.active, layer = src.layer, tag = src.tag };
+            var go = new GameObject(src.objName, null) { active = src.active, layer = src.layer };
             map[src] = go;
             foreach (var c in src.components)
             {
@@ -323,6 +326,8 @@ namespace UnityEngine
             catch (MissingMethodException) { return RuntimeHelpers.GetUninitializedObject(t); }
         }
 
+        internal static bool Engine(Type t) { return t.Namespace != null && t.Namespace.StartsWith("UnityEngine"); }
+
         static bool Core(Type t)
         {
             return t == typeof(object) || t == typeof(Object) || t == typeof(Component) || t == typeof(Behaviour) || t == typeof(MonoBehaviour)
@@ -333,7 +338,7 @@ namespace UnityEngine
         {
             for (var t = src.GetType(); t != null && !Core(t); t = t.BaseType)
             {
-                bool engine = t.Assembly == typeof(Host).Assembly;
+                bool engine = Engine(t);
                 foreach (var f in t.GetFields(All))
                 {
                     if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute)) || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
@@ -365,7 +370,7 @@ namespace UnityEngine
                 foreach (var x in (IList)v) { var e = CopyValue(x, map, depth + 1, out bool k); if (k) l.Add(e); }
                 return l;
             }
-            bool engine = t.Assembly == typeof(Host).Assembly;
+            bool engine = Engine(t);
             if (engine && t.IsValueType) return v;
             ok = engine || (t.IsDefined(typeof(SerializableAttribute), false) && (t.Namespace == null || !t.Namespace.StartsWith("System")));
             if (!ok) return null;

@@ -29,16 +29,13 @@ namespace UnityEngine
         public override int GetHashCode() { return base.GetHashCode(); }
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
-        public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
         public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
-        public static Object Instantiate(Object original) { return Host.Copy(original, null, false); }
-        public static Object Instantiate(Object original, Transform parent) { return Host.Copy(original, parent, true); }
+        public static Object Instantiate(Object original, Transform parent) { return Host.Copy(original, parent); }
         public static void Destroy(Object obj) { Host.Destroy(obj, false); }
-        public static void DestroyImmediate(Object obj) { Host.Destroy(obj, true); }
         public static void DontDestroyOnLoad(Object obj) { Host.DontDestroy(obj); }
         public static T FindObjectOfType<T>() where T : Object { return (T)Host.Find(typeof(T)); }
     }
 
     [Flags]
-    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
+    public enum HideFlags { None = 0, DontSave = 52 }
 }

@@ -19,7 +19,11 @@ namespace UnityEngine
 
         static string Root { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
 
-        internal static void Clear() { cache.Clear(); }
+        internal static void Clear()
+        {
+            foreach (var o in cache.Values) o.destroyed = true;
+            cache.Clear();
+        }
 
         public static Object Load(string path) { return Load(path, typeof(Object)); }
         public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
@@ -33,7 +37,7 @@ namespace UnityEngine
                 var file = Path.Combine(Root, path + ".json");
                 if (File.Exists(file)) o = Read(file, Path.GetFileName(path));
                 else if (t == typeof(GameObject)) o = new GameObject(Path.GetFileName(path), null);
-                else if (t.Assembly == typeof(Object).Assembly && t != typeof(Object) && !typeof(ScriptableObject).IsAssignableFrom(t))
+                else if (Host.Engine(t) && t != typeof(Object) && !typeof(ScriptableObject).IsAssignableFrom(t))
                     o = Blank(t, Path.GetFileName(path));
                 if (o == null) return null;
                 cache[path] = o;
@@ -53,7 +57,12 @@ namespace UnityEngine
                         foreach (var n in names.EnumerateArray())
                         {
                             var key = path + "#" + n.GetString();
-                            if (!cache.TryGetValue(key, out var s)) cache[key] = s = Blank(typeof(Sprite), n.GetString());
+                            if (!cache.TryGetValue(key, out var s))
+                            {
+                                // An atlas's sprites share its texture (their texture.name is the atlas's name).
+                                cache[key] = s = Sprite.Create(Load(path, typeof(Texture2D)) as Texture2D, default, default, 100, 0, SpriteMeshType.FullRect);
+                                s.objName = n.GetString();
+                            }
                             if (s is T ts) l.Add(ts);
                         }
             }
@@ -104,7 +113,7 @@ namespace UnityEngine
 
         static GameObject Build(JsonElement e, string name, Transform parent, GameObject root)
         {
-            var go = new GameObject(e.TryGetProperty("name", out var n) ? n.GetString() : name, null);
+            var go = new GameObject(root != null && e.TryGetProperty("name", out var n) ? n.GetString() : name, null);
             root = root ?? go;
             if (e.TryGetProperty("active", out var a)) go.active = a.GetBoolean();
             if (e.TryGetProperty("layer", out var layer)) go.layer = layer.GetInt32();
@@ -118,8 +127,7 @@ namespace UnityEngine
                 }
             foreach (var c in go.components.ToArray())
                 foreach (RequireComponent r in c.GetType().GetCustomAttributes(typeof(RequireComponent), true))
-                    foreach (var t in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-                        if (t != null && go.GetComponent(t) == null) go.Attach(t);
+                    if (go.GetComponent(r.type) == null) go.Attach(r.type);
             foreach (var (c, ce) in list) Set(c.destroyed ? go.trm : c, ce, root);
             if (e.TryGetProperty("children", out var ch))
                 foreach (var c in ch.EnumerateArray()) Build(c, "GameObject", go.trm, root);
@@ -131,12 +139,12 @@ namespace UnityEngine
             var t = target.GetType();
             foreach (var p in e.EnumerateObject())
             {
-                if (p.Name == "type") continue;
+                if (p.Name == "type" || p.Name == "sprites") continue;
                 FieldInfo f = null;
                 for (var k = t; k != null && f == null; k = k.BaseType) f = k.GetField(p.Name, All | BindingFlags.DeclaredOnly);
                 var prop = f == null ? t.GetProperty(p.Name, All) : null;
                 var ft = f?.FieldType ?? prop?.PropertyType;
-                if (ft == null || (prop != null && !prop.CanWrite)) continue;
+                if (ft == null || (prop != null && !prop.CanWrite)) { Debug.LogWarning("Resources: " + t.Name + " has no field " + p.Name); continue; }
                 Action<object> assign = v => { if (f != null) f.SetValue(target, v); else prop.SetValue(target, v); };
                 if (root != null && p.Value.ValueKind == JsonValueKind.String && p.Value.GetString().StartsWith(".") && typeof(Object).IsAssignableFrom(ft))
                 {
@@ -181,11 +189,10 @@ namespace UnityEngine
         static Type FindType(string name)
         {
             if (types.TryGetValue(name, out var t)) return t;
-            foreach (var a in AppDomain.CurrentDomain.GetAssemblies())
-            {
-                t = a.GetType(name);
-                if (t != null) break;
-            }
+            var loaded = AppDomain.CurrentDomain.GetAssemblies();
+            t = loaded.Select(a => a.GetType(name)).FirstOrDefault(x => x != null);
+            foreach (var r in loaded.SelectMany(a => a.GetReferencedAssemblies()))
+                if (t == null) try { t = Assembly.Load(r).GetType(name); } catch (Exception) { }
             return types[name] = t ?? throw new TypeLoadException("Resources: no type " + name);
         }
     }

@@ -9,12 +9,10 @@ namespace UnityEngine
         internal static double now, unscaled;
         public static float timeScale { get; set; } = 1f;
         public static float time { get { return (float)now; } }
-        public static float unscaledTime { get { return (float)unscaled; } }
-        public static float realtimeSinceStartup { get { return (float)unscaled; } }
         public static float deltaTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static int frameCount { get; internal set; }
+        internal static int frameCount;
 
         internal static void Reset()
         {
@@ -50,7 +48,6 @@ namespace UnityEngine
         public static void Log(object message) { Console.WriteLine(message); }
         public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
         public static void LogError(object message) { Console.WriteLine("Error: " + message); }
-        public static void LogException(Exception exception) { Console.WriteLine("Exception: " + exception); }
         public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
         public static void LogWarningFormat(string format, params object[] args) { LogWarning(string.Format(format, args)); }
         public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }

@@ -40,7 +40,6 @@ namespace UnityEngine.SceneManagement
         internal Scene(SceneData d) { data = d; }
 
         public string name { get { return data?.name; } }
-        public int handle { get { return data?.handle ?? 0; } }
         public bool isLoaded { get { return data != null && data.isLoaded; } }
         public bool IsValid() { return data != null; }
         public GameObject[] GetRootGameObjects() { return Host.Roots(data); }
@@ -48,13 +47,12 @@ namespace UnityEngine.SceneManagement
         public static bool operator ==(Scene a, Scene b) { return a.data == b.data; }
         public static bool operator !=(Scene a, Scene b) { return a.data != b.data; }
         public override bool Equals(object o) { return o is Scene s && s.data == data; }
-        public override int GetHashCode() { return handle; }
+        public override int GetHashCode() { return data?.handle ?? 0; }
     }
 
     public static class SceneManager
     {
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
-        public static event Action<Scene> sceneUnloaded;
 
         public static int sceneCount { get { return SceneData.loaded.Count; } }
         public static Scene GetSceneAt(int index) { return new Scene(SceneData.loaded[index]); }
@@ -109,13 +107,11 @@ namespace UnityEngine.SceneManagement
             foreach (var go in Host.Roots(s)) Host.Destroy(go, true);
             s.isLoaded = false;
             SceneData.loaded.Remove(s);
-            sceneUnloaded?.Invoke(new Scene(s));
         }
 
         internal static void Clear()
         {
             sceneLoaded = null;
-            sceneUnloaded = null;
             SceneData.loaded.Clear();
             SceneData.active = null;
             SceneData.dontDestroy = null;

@@ -16,7 +16,7 @@ namespace UnityEngine
         public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
         public int childCount { get { return children.Count; } }
-        public Transform root { get { var t = this; while ((object)t.parentTrm != null) t = t.parentTrm; return t; } }
+        internal Transform root { get { var t = this; while ((object)t.parentTrm != null) t = t.parentTrm; return t; } }
         public Transform GetChild(int index) { return children[index]; }
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
@@ -78,16 +78,11 @@ namespace UnityEngine
             Host.Refresh(go);
         }
 
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
-        public int GetSiblingIndex() { return (object)parentTrm != null ? parentTrm.children.IndexOf(this) : 0; }
-
-        public void SetSiblingIndex(int index)
+        public void SetAsLastSibling()
         {
             if ((object)parentTrm == null) return;
-            var l = parentTrm.children;
-            l.Remove(this);
-            l.Insert(System.Math.Clamp(index, 0, l.Count), this);
+            parentTrm.children.Remove(this);
+            parentTrm.children.Add(this);
         }
 
         public Transform Find(string n)
@@ -144,7 +139,6 @@ namespace UnityEngine
     public class RectTransform : Transform
     {
         public enum Edge { Left, Right, Top, Bottom }
-        public enum Axis { Horizontal, Vertical }
 
         public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
         public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
@@ -187,16 +181,6 @@ namespace UnityEngine
             corners[1] = ToWorld(new Vector3(r.x, r.y + r.height, 0));
             corners[2] = ToWorld(new Vector3(r.x + r.width, r.y + r.height, 0));
             corners[3] = ToWorld(new Vector3(r.x + r.width, r.y, 0));
-        }
-
-        public void SetSizeWithCurrentAnchors(Axis axis, float size)
-        {
-            var p = ParentRect;
-            int i = (int)axis;
-            var d = sizeDelta;
-            if (i == 0) d.x = size - p.width * (anchorMax.x - anchorMin.x);
-            else d.y = size - p.height * (anchorMax.y - anchorMin.y);
-            sizeDelta = d;
         }
 
         public void SetInsetAndSizeFromParentEdge(Edge edge, float inset, float size)

@@ -1,0 +1,129 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using Hive;
+using Hive.Cms;
+using UnityEngine;
+using UnityEngine.UI;
+using VelbeZo;
+using Xunit;
+
+// Job 12: cross-promo banners and the game config through the CMS, served from a file:// backend folder.
+public class CrossPromoTests : World, IDisposable
+{
+    readonly string _remote;
+
+    public CrossPromoTests()
+    {
+        _remote = Directory.CreateDirectory(Path.Combine(SaveDir, "remote")).FullName;
+        Environment.SetEnvironmentVariable(HiveCms.BackendUrlVariable, new Uri(_remote).AbsoluteUri);
+        File.WriteAllText(Path.Combine(_remote, "gameconfig.json"), "{\"speed\":2}");
+    }
+
+    void IDisposable.Dispose()
+    {
+        Environment.SetEnvironmentVariable(HiveCms.BackendUrlVariable, null);
+        Forget();
+        Dispose();
+    }
+
+    // Remote banners: name, its ver, whether its image is served.
+    void Serve(params (string name, int ver, bool img)[] banners)
+    {
+        var items = new List<string>();
+        foreach (var b in banners)
+        {
+            var png = Path.Combine(_remote, b.name + ".png");
+            if (b.img) File.WriteAllBytes(png, new byte[] { 0x89, 0x50, 0x4E, 0x47, 13, 10, 26, 10, 0, 0, 0, 13, 73, 72, 68, 82, 0, 0, 0, 8, 0, 0, 0, 4 });
+            else File.Delete(png);
+            items.Add($"\"{b.name}\":{{\"ver\":{b.ver},\"img\":\"{new Uri(png).AbsoluteUri}\",\"app_gp\":\"market://{b.name}\"}}");
+        }
+        File.WriteAllText(Path.Combine(_remote, "crosspromobanner.json"), "{\"banners\":{" + string.Join(",", items) + "}}");
+    }
+
+    // A new process: the service's static banner list starts empty.
+    static void Forget()
+    {
+        var t = typeof(CrossPromoBannerService);
+        t.GetField("_banners", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new List<BannerData>());
+        t.GetField("_current", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+    }
+
+    void Relaunch()
+    {
+        Forget();
+        Launch();
+    }
+
+    string Local { get { return File.ReadAllText(Path.Combine(SaveDir, "cms", "crosspromobanner.json")); } }
+
+    static CrossPromoBannerView View()
+    {
+        var view = Add<CrossPromoBannerView>("Banner");
+        view.Image = view.gameObject.AddComponent<RawImage>();
+        Host.Run(0.1f);
+        return view;
+    }
+
+    [Fact]
+    public void RemoteBannersDownloadThenConfigureRotateAndShow()
+    {
+        Serve(("a", 1, true), ("b", 1, true));
+        Relaunch();
+        Assert.True(File.Exists(Path.Combine(SaveDir, "banners", "a.png")) && File.Exists(Path.Combine(SaveDir, "banners", "b.png")));
+        Assert.Contains("market://b", Local);
+        Assert.Contains("speed", File.ReadAllText(Path.Combine(SaveDir, "cms", "gameconfig.json")));
+
+        Relaunch();
+        Assert.Equal(2, CrossPromoBannerService.Count);
+        Assert.Equal("b", CrossPromoBannerService.Current.Data.Name);
+        CrossPromoBannerService.NextBanner();
+        Assert.Equal("a", CrossPromoBannerService.Current.Data.Name);
+
+        var view = View();
+        Assert.Equal(8, view.Image.texture.width);
+        view.OnClick();
+        Assert.Equal(new[] { "market://a" }, Application.OpenedUrls);
+
+        OnScene("Options", s =>
+        {
+            var d = Add<OptionsDialog>("Options");
+            d.MusicButton = Add<ToggleButton>("Music", d.transform);
+            d.SfxButton = Add<ToggleButton>("Sfx", d.transform);
+        });
+        DialogManager.Instance.OpenDialog(new DialogIntention<AnimationInTransition, AnimationOutTransition>("Options", cancel: "CANCELED"));
+        Host.Run(0.5f);
+        UnityEngine.Object.FindObjectOfType<OptionsDialog>().Close("OK");
+        Host.Run(0.5f);
+        Assert.Equal("b", CrossPromoBannerService.Current.Data.Name);
+        NoErrors();
+    }
+
+    [Fact]
+    public void FailedDownloadIsRetriedNextTimeAndRemovedBannerIsDropped()
+    {
+        Serve(("a", 1, true), ("b", 1, false));
+        Relaunch();
+        Assert.Contains("market://a", Local);
+        Assert.DoesNotContain("market://b", Local);
+
+        Serve(("b", 1, true));
+        Relaunch();
+        Assert.DoesNotContain("market://a", Local);
+        Assert.Contains("market://b", Local);
+
+        Relaunch();
+        Assert.Equal(1, CrossPromoBannerService.Count);
+        Assert.Equal("b", CrossPromoBannerService.Current.Data.Name);
+    }
+
+    [Fact]
+    public void ViewHidesWithoutBanner()
+    {
+        Relaunch();
+        Assert.Null(CrossPromoBannerService.Current);
+        Assert.False(View().gameObject.activeInHierarchy);
+        NoErrors();
+    }
+}
