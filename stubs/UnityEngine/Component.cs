@@ -1,5 +1,4 @@
 // Stand-in for Unity's Component, Behaviour and MonoBehaviour: owner object, lookups, enabled, coroutines.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 

@@ -1,6 +1,5 @@
 // Stand-in for Unity's Object: name, fake null after Destroy, Instantiate (deep copy), Destroy, lookups.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {

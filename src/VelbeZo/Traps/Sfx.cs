@@ -115,6 +115,7 @@ namespace VelbeZo.Traps
 			{
 				return;
 			}
+			_audioSource.pitch = Pitch;
 			PlayAudioSource();
 			if(GameplayRoot.Instance == null)
 			{

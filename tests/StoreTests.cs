@@ -1,0 +1,239 @@
+using System;
+using System.Reflection;
+using Hive;
+using Hive.Ads;
+using Hive.Market;
+using Hive.Market.UI;
+using Hive.Market.UI.VelbeZo;
+using MarketUI;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using VelbeZo.MainMenu;
+using Xunit;
+
+// Jobs 10 and 11: the store, purchases, ads, restore and the menu's dialogs.
+public class StoreTests : World
+{
+    ButtonPanel Panel;
+    OptionsDialog Options;
+    Action Menu;
+
+    public StoreTests()
+    {
+        OnScene("MainMenu", s => { Panel = Add<ButtonPanel>("ButtonPanel"); Child("NoAds", Panel.transform); Menu?.Invoke(); });
+        OnScene("Options", s =>
+        {
+            Options = Add<OptionsDialog>("Options");
+            Options.MusicButton = Add<ToggleButton>("Music", Options.transform);
+            Options.SfxButton = Add<ToggleButton>("Sfx", Options.transform);
+            Options.MusicButton.OnChange.AddListener(Options.ChangeMusic);
+            Options.SfxButton.OnChange.AddListener(Options.ChangeSfx);
+            Options.NoAdsButton = Child("NoAds", Options.transform);
+        });
+    }
+
+    new GameObject Launch(float seconds = 1f)
+    {
+        typeof(PurchaseCollection).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        return base.Launch(seconds);
+    }
+
+    static GameObject Child(string name, Transform parent)
+    {
+        var go = new GameObject(name);
+        go.transform.SetParent(parent);
+        return go;
+    }
+
+    // A store button as the scene holds it: ProductItem with its handler group, every event serialized.
+    static ProductHandlerGroup Item(string key, Transform parent = null, bool video = false)
+    {
+        var g = video ? Add<VideoHandlerGroup>(key, parent) : Add<ProductHandlerGroup>(key, parent);
+        g.GetComponent<ProductItem>().Key = key;
+        foreach (var h in g.Handlers)
+            foreach (var f in h.GetType().GetFields())
+                if (f.GetValue(h) == null && !typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType)) f.SetValue(h, Activator.CreateInstance(f.FieldType));
+        return g;
+    }
+
+    [Fact]
+    public void BuyLocationWithKeysFromLevelPanel()
+    {
+        LevelPanel level = null;
+        string price = null;
+        Menu = () =>
+        {
+            level = Add<LevelPanel>("Level1");
+            level.LockPanel = Child("Lock", level.transform);
+            level.Locked = true;
+            var coins = Item("Coins", level.transform);
+            coins.TextPricePart.OnPriceChanged.AddListener(p => price = p);
+            level.CoinsItem = coins.GetComponent<ProductItem>();
+            level.InAppItem = Item("InApp", level.transform).GetComponent<ProductItem>();
+            level.Level = 1;
+        };
+        Launch();
+        Player.Instance.Keys = 25;
+        Assert.Equal("20", price);
+        Assert.True(level.CoinsItem.gameObject.activeInHierarchy);
+
+        level.CoinsItem.Get();
+        level.BuyCoins();
+        Host.Run(1);
+
+        Assert.Equal(1, Player.Instance.OpenedLocation);
+        Assert.Equal(5, Player.Instance.Keys);
+        Assert.False(level.LockPanel.activeInHierarchy);
+        Assert.False(IsOpen("WaitScreen"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void StorePurchaseIsRefusedUnpaid()
+    {
+        ProductHandlerGroup g = null;
+        string price = null;
+        bool got = false;
+        OnScene("Shop", s =>
+        {
+            var shop = Add<ShopDialog>("Shop");
+            g = Item("DoubleCoinsForever", shop.transform);
+            g.SucceededPart.OnSucceeded.AddListener(() => got = true);
+            g.TextPricePart.OnPriceChanged.AddListener(p => price = p);
+        });
+        Launch();
+        Panel.ShowShop();
+        Host.Run(1);
+        Assert.Equal("none", price);
+
+        g.GetComponent<ProductItem>().Get();
+        Host.Run(1);
+
+        Assert.False(got);
+        Assert.False(Player.Instance.DoubleCoins.IsActive);
+        Assert.Equal("none", price);
+        NoErrors();
+    }
+
+    [Fact]
+    public void CoinPurchaseRefusedWhenShort()
+    {
+        Launch();
+        Player.Instance.Coins = 14;
+        var g = Item("BugForCoins");
+        bool got = false;
+        g.SucceededPart.OnSucceeded.AddListener(() => got = true);
+        Host.Run(1);
+
+        g.GetComponent<ProductItem>().Get();
+        Host.Run(1);
+
+        Assert.False(got);
+        Assert.Equal(14, Player.Instance.Coins);
+        Assert.False(IsOpen("WaitScreen"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void OnlyWatchedVideoGrantsAndPlayerMutesAreKept()
+    {
+        Launch();
+        Player.Instance.MusicEnabled = false;
+        var g = Item("TimedDoubleCoins", null, true);
+        var timer = Add<DoubleCoinsTimerHandler>("Timer");
+        timer.Label = Add<TextLabel>("Label", timer.transform);
+        g.SucceededPart.OnSucceeded.AddListener(timer.SetMessage);
+        Host.Run(1);
+        Assert.Equal("for 25 minutes", timer.Label.Text);
+        var item = g.GetComponent<ProductItem>();
+
+        item.Get();
+        Appodeal.TestLoad(AppodealAdType.RewardedVideo, false);
+        item.Get();
+        Host.Run(1);
+        Assert.False(Player.Instance.DoubleCoins.IsActive);
+
+        Appodeal.TestLoad(AppodealAdType.RewardedVideo, true);
+        item.Get();
+        Host.Run(1);
+        Assert.True(Player.Instance.DoubleCoins.IsTimedActive);
+        Assert.StartsWith("time: 00:2", timer.Label.Text);
+        Assert.True(SoundManager.Instance.MuteMusic);
+        Assert.False(SoundManager.Instance.MuteSfx);
+        NoErrors();
+    }
+
+    [Fact]
+    public void OptionsTogglesPersistAndMuteAndRestoreFindsNothing()
+    {
+        var boot = Launch();
+        Panel.ShowOptions();
+        Host.Run(1);
+        Assert.True(Options.MusicButton.IsChecked);
+
+        Host.Send(Options.SfxButton.gameObject, "OnPointerClick", new PointerEventData());
+        Assert.True(SoundManager.Instance.MuteSfx);
+        Options.RestorePurchase();
+        Host.Run(1);
+        Assert.False(IsOpen("WaitScreen"));
+        Assert.False(Player.Instance.IsNoAdsPurchased);
+        Assert.Equal(0, Player.Instance.OpenedLocation);
+        DialogManager.Instance.Back();
+        Host.Run(1);
+        Assert.False(IsOpen("Options"));
+        NoErrors();
+
+        Host.Send(boot, "OnApplicationPause", true);
+        Launch();
+        Assert.False(Player.Instance.SfxEnabled);
+        Assert.True(SoundManager.Instance.MuteSfx);
+        Assert.False(SoundManager.Instance.MuteMusic);
+    }
+
+    [Fact]
+    public void RemoveAdsHidesBannerAndNoAdsButtons()
+    {
+        ProductItem item = null;
+        OnScene("RemoveAds", s => item = Item("RemoveAds", Add<RemoveAdsDialog>("RemoveAds").transform).GetComponent<ProductItem>());
+        Launch();
+        Panel.ShowOptions();
+        Host.Run(1);
+        Options.ShowRemoveAds();
+        Host.Run(1);
+        Assert.True(Appodeal.BannerVisible);
+
+        Hive.InAppPurchases.InAppPurchases.TestSucceedNext(InAppProducts.RemoveAds.Identifier);
+        item.Get();
+        Host.Run(1);
+
+        Assert.True(Player.Instance.IsNoAdsPurchased);
+        Assert.True(item.IsConsumed);
+        Assert.False(Appodeal.BannerVisible);
+        Assert.False(Options.NoAdsButton.activeInHierarchy);
+        Assert.False(Panel.transform.Find("NoAds").gameObject.activeInHierarchy);
+        NoErrors();
+    }
+
+    [Fact]
+    public void FacebookGrantsItsBugOnceThenOpenBug()
+    {
+        FacebookDialog fb = null;
+        OnScene("Facebook", s => fb = Add<FacebookDialog>("Facebook"));
+        Launch();
+        Panel.ShowFBRate();
+        Host.Run(1);
+        fb.ShowFacebook();
+        Host.Run(2);
+        Assert.Contains("Scarlet_lily_beetle", Player.Instance.Bugs.Unlocked);
+        Assert.True(IsOpen("OpenBug"));
+        Assert.False(IsOpen("MainMenu"));
+
+        Add<ButtonPanel>("ButtonPanel").ShowFBRate();
+        Host.Run(1);
+        fb.ShowFacebook();
+        Host.Run(1);
+        Assert.True(IsOpen("Facebook"));
+        Assert.Equal(2, Application.OpenedUrls.Count);
+        NoErrors();
+    }
+}
