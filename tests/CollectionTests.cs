@@ -9,14 +9,12 @@ using VelbeZo.UI.Collection;
 using Xunit;
 
 // Job 7: the bug collection, its cells and the free bug.
-public class CollectionTests : World, IDisposable
+public class CollectionTests : World
 {
     CollectionScreen _screen;
     BugsListMan _list;
 
     public CollectionTests() { OnScene("Collection", s => _list = (_screen = Build()).GetComponentInChildren<BugsListMan>()); }
-
-    public new void Dispose() { Help.Random = new System.Random(); base.Dispose(); }
 
     class Fixed : System.Random { public double V; protected override double Sample() { return V; } }
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using Hive;
 using Hive.Cms;
 using UnityEngine;
@@ -24,7 +23,6 @@ public class CrossPromoTests : World, IDisposable
     void IDisposable.Dispose()
     {
         Environment.SetEnvironmentVariable(HiveCms.BackendUrlVariable, null);
-        Forget();
         Dispose();
     }
 
@@ -42,20 +40,6 @@ public class CrossPromoTests : World, IDisposable
         File.WriteAllText(Path.Combine(_remote, "crosspromobanner.json"), "{\"banners\":{" + string.Join(",", items) + "}}");
     }
 
-    // A new process: the service's static banner list starts empty.
-    static void Forget()
-    {
-        var t = typeof(CrossPromoBannerService);
-        t.GetField("_banners", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new List<BannerData>());
-        t.GetField("_current", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-    }
-
-    void Relaunch()
-    {
-        Forget();
-        Launch();
-    }
-
     string Local { get { return File.ReadAllText(Path.Combine(SaveDir, "cms", "crosspromobanner.json")); } }
 
     static CrossPromoBannerView View()
@@ -70,12 +54,12 @@ public class CrossPromoTests : World, IDisposable
     public void RemoteBannersDownloadThenConfigureRotateAndShow()
     {
         Serve(("a", 1, true), ("b", 1, true));
-        Relaunch();
+        Launch();
         Assert.True(File.Exists(Path.Combine(SaveDir, "banners", "a.png")) && File.Exists(Path.Combine(SaveDir, "banners", "b.png")));
         Assert.Contains("market://b", Local);
         Assert.Contains("speed", File.ReadAllText(Path.Combine(SaveDir, "cms", "gameconfig.json")));
 
-        Relaunch();
+        Launch();
         Assert.Equal(2, CrossPromoBannerService.Count);
         Assert.Equal("b", CrossPromoBannerService.Current.Data.Name);
         CrossPromoBannerService.NextBanner();
@@ -104,16 +88,16 @@ public class CrossPromoTests : World, IDisposable
     public void FailedDownloadIsRetriedNextTimeAndRemovedBannerIsDropped()
     {
         Serve(("a", 1, true), ("b", 1, false));
-        Relaunch();
+        Launch();
         Assert.Contains("market://a", Local);
         Assert.DoesNotContain("market://b", Local);
 
         Serve(("b", 1, true));
-        Relaunch();
+        Launch();
         Assert.DoesNotContain("market://a", Local);
         Assert.Contains("market://b", Local);
 
-        Relaunch();
+        Launch();
         Assert.Equal(1, CrossPromoBannerService.Count);
         Assert.Equal("b", CrossPromoBannerService.Current.Data.Name);
     }
@@ -121,7 +105,7 @@ public class CrossPromoTests : World, IDisposable
     [Fact]
     public void ViewHidesWithoutBanner()
     {
-        Relaunch();
+        Launch();
         Assert.Null(CrossPromoBannerService.Current);
         Assert.False(View().gameObject.activeInHierarchy);
         NoErrors();

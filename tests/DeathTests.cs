@@ -40,7 +40,6 @@ public class DeathTests : World
             view.gameObject.AddComponent<BeetleFactory>();
             var dis = view.GetComponent<Disjointer>();
             dis.DisjointedBodiesRoot = _bodies;
-            dis.BodyParts = new System.Collections.Generic.List<Rigidbody2D>();
             var atlas = Resources.LoadAll<Sprite>("Textures/Beetles/Ladybug");
             for (int i = 0; i < 2; i++)
             {

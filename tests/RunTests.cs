@@ -37,7 +37,6 @@ public class RunTests : World
     static int Open(string name) { return Enumerable.Range(0, Engine.sceneCount).Count(i => Engine.GetSceneAt(i).name == name); }
 
     // Bugs keeps the first Player; each test world has its own.
-    static void Bind() { typeof(Bugs).GetField("_player", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, Player.Instance); }
 
     static TrapGenerator Generator(GameObject go)
     {
@@ -57,7 +56,7 @@ public class RunTests : World
             player.AddComponent<Rigidbody2D>();
             pc = player.AddComponent<BoxCollider2D>();
             var mediator = player.AddComponent<CollisionEventMediator>();
-            Rect("View", player.transform).AddComponent<BeetleFactory>().GetComponent<Disjointer>().BodyParts = new List<Rigidbody2D>();
+            Rect("View", player.transform).AddComponent<BeetleFactory>();
             var ctl = Rect("Control", player.transform);
             var slip = ctl.AddComponent<SlippingPlayerControl>();
             slip.DefaultAccelKoef = slip.PressedAccelKoef = 2;
@@ -78,7 +77,6 @@ public class RunTests : World
         });
         OnScene("Pause", s => Add<PauseDialog>("Pause").DoubleCoinsRoot = new GameObject("X2"));
         boot = Launch();
-        Bind();
         Help.Random = new Dice(dice);
         var m = Hive.SceneManager.Instance;
         foreach (var n in new[] { "MainMenu", "MenuBack" }) m.UnloadScene(new ImmediateSceneTransition(Engine.GetSceneByName(n)));
@@ -167,7 +165,6 @@ public class RunTests : World
     [Fact]
     public void RandomBugIsPickedBetweenUnlockedAndMadeBugs()
     {
-        Bind();
         var p = Player.Instance;
         p.MadeBugs.Add(new MadeBeetleItem("Body_oval", "Head_round", "Wings_short", "Mine"));
         p.SetRandomUsedBeetle();

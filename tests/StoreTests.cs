@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using Hive;
 using Hive.Ads;
 using Hive.Market;
@@ -32,12 +31,6 @@ public class StoreTests : World
         });
     }
 
-    new GameObject Launch(float seconds = 1f)
-    {
-        typeof(PurchaseCollection).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        return base.Launch(seconds);
-    }
-
     static GameObject Child(string name, Transform parent)
     {
         var go = new GameObject(name);
@@ -45,14 +38,11 @@ public class StoreTests : World
         return go;
     }
 
-    // A store button as the scene holds it: ProductItem with its handler group, every event serialized.
+    // A store button as the scene holds it: ProductItem with its handler group.
     static ProductHandlerGroup Item(string key, Transform parent = null, bool video = false)
     {
         var g = video ? Add<VideoHandlerGroup>(key, parent) : Add<ProductHandlerGroup>(key, parent);
         g.GetComponent<ProductItem>().Key = key;
-        foreach (var h in g.Handlers)
-            foreach (var f in h.GetType().GetFields())
-                if (f.GetValue(h) == null && !typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType)) f.SetValue(h, Activator.CreateInstance(f.FieldType));
         return g;
     }
 

@@ -98,7 +98,6 @@ public class TrapTests : World
         roll.Patch = "Saw";
         Help.Random = new High();
         Host.Run(0.5f);
-        Help.Random = new System.Random();
 
         Assert.Equal("B(Clone)", list.transform.Cast<Transform>().Single().name);
         Assert.Equal(3, control.GetSpeed());

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -19,6 +20,22 @@ public abstract class World : IDisposable
         Directory.CreateDirectory(SaveDir);
         Application.persistentDataPath = SaveDir;
         SceneManager.sceneLoaded += OnSceneLoaded;
+        NewProcess();
+    }
+
+    // A launch is a new process: the game's static caches and the shared random source start over.
+    static void NewProcess()
+    {
+        Help.Random = new System.Random();
+        Set(typeof(Hive.Market.PurchaseCollection), "_instance", null);
+        Set(typeof(VelbeZo.Bugs), "_player", Player.Instance);
+        Set(typeof(CrossPromoBannerService), "_banners", new List<BannerData>());
+        Set(typeof(CrossPromoBannerService), "_current", null);
+    }
+
+    static void Set(Type type, string field, object value)
+    {
+        type.GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, value);
     }
 
     public void Dispose()
@@ -44,6 +61,7 @@ public abstract class World : IDisposable
     {
         Host.Reset();
         SceneManager.sceneLoaded += OnSceneLoaded;
+        NewProcess();
         var boot = new GameObject("AppDelegate");
         boot.AddComponent<AppDelegate>();
         Host.Run(seconds);

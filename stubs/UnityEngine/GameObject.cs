@@ -53,6 +53,7 @@ namespace UnityEngine
             if (typeof(Transform).IsAssignableFrom(type) && type.IsInstanceOfType(trm)) return trm;
             var c = (Component)Activator.CreateInstance(type, true);
             c.go = this;
+            Host.Defaults(c);
             if (c is Transform t)
             {
                 if ((object)trm != null)

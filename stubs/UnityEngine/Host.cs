@@ -326,6 +326,30 @@ namespace UnityEngine
             catch (MissingMethodException) { return RuntimeHelpers.GetUninitializedObject(t); }
         }
 
+        // As the engine's serializer does, a new component or asset gets empty lists and arrays and fresh instances of
+        // serializable classes in its serialized fields that hold none.
+        internal static void Defaults(object o, int depth = 0)
+        {
+            for (var t = o.GetType(); t != null && !Core(t) && !Engine(t); t = t.BaseType)
+                foreach (var f in t.GetFields(All))
+                {
+                    if (f.IsInitOnly || f.IsStatic || (!f.IsPublic && !f.IsDefined(typeof(SerializeField)))) continue;
+                    var v = f.GetValue(o);
+                    var ft = v == null ? f.FieldType : v.GetType();
+                    bool plain = depth < 7 && ft.IsClass && !ft.IsAbstract && !typeof(Object).IsAssignableFrom(ft)
+                        && ft.IsDefined(typeof(SerializableAttribute), false) && (Engine(ft) || ft.Namespace == null || !ft.Namespace.StartsWith("System"));
+                    if (v != null) { if (plain && !Engine(ft)) Defaults(v, depth + 1); continue; }
+                    if (ft.IsArray) f.SetValue(o, Array.CreateInstance(ft.GetElementType(), 0));
+                    else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(o, Activator.CreateInstance(ft));
+                    else if (plain)
+                    {
+                        v = New(ft);
+                        Defaults(v, depth + 1);
+                        f.SetValue(o, v);
+                    }
+                }
+        }
+
         internal static bool Engine(Type t) { return t.Namespace != null && t.Namespace.StartsWith("UnityEngine"); }
 
         static bool Core(Type t)
