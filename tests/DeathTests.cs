@@ -107,10 +107,11 @@ public class DeathTests : World
         Host.Run(1.5f);
     }
 
-    void Die(int length, float wait = 0)
+    void Die(int length, float wait = 0, bool collide = false)
     {
         _bug.localPosition = new Vector3(0, length, 0);
-        Host.Send(_mediator, "OnTriggerStay2D", _trap);
+        if (collide) Host.Send(_mediator, "OnCollisionEnter2D", new Collision2D(_trap));
+        else Host.Send(_mediator, "OnTriggerStay2D", _trap);
         Host.Run(wait);
     }
 
@@ -149,7 +150,7 @@ public class DeathTests : World
         NoErrors();
     }
 
-    // A shorter run keeps the record, rates and opens Collection; a record run offers the bundle, then exits.
+    // A shorter run (ended by a collision) keeps the record, rates and opens Collection; a record run offers the bundle, then exits.
     [Fact]
     public void ShorterRunRatesAndOpensCollectionRecordRunOffersBundleThenExits()
     {
@@ -157,7 +158,7 @@ public class DeathTests : World
         Player.Instance.Records[0] = 50000;
         int rated = Rated;
         Play();
-        Die(30000, 2.5f);
+        Die(30000, 2.5f, true);
         Assert.Equal(50000, Player.Instance.Records[0]);
         Assert.Equal(("3.00m", "5.00m"), (_len, _rec));
         Assert.NotNull(_fail.FotoRoot.GetComponentInChildren<FotoItem>());

@@ -4,8 +4,8 @@ using UnityEngine.Audio;
 
 namespace UnityEngine
 {
-    public enum AudioRolloffMode { Logarithmic, Linear, Custom }
-    public enum AudioSourceCurveType { CustomRolloff, SpatialBlend, ReverbZoneMix, Spread }
+    public enum AudioRolloffMode { Logarithmic, Custom }
+    public enum AudioSourceCurveType { CustomRolloff }
 
     public class AudioClip : Object
     {

@@ -12,7 +12,6 @@ namespace UnityEngine
         public GameObject gameObject { get { return go; } }
         public Transform transform { get { return go.trm; } }
         public T GetComponent<T>() { return go.GetComponent<T>(); }
-        public T[] GetComponents<T>() { return go.GetComponents<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return go.trm.FindInChildren<T>(includeInactive, null); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { var l = new List<T>(); GetComponentsInChildren(l, includeInactive); return l.ToArray(); }
         public void GetComponentsInChildren<T>(List<T> results, bool includeInactive = false) { results.Clear(); go.trm.FindInChildren(includeInactive, results); }

@@ -12,8 +12,6 @@ namespace UnityEngine
         internal SceneData ownScene;
         internal bool active = true;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name) : this(name, SceneData.Active) { }
 
         internal GameObject(string name, SceneData scene)
@@ -86,6 +84,5 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>(bool includeInactive = false) { return trm.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return trm.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return trm.GetComponentInParent<T>(); }
     }
 }

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     [Flags]
-    public enum RigidbodyConstraints2D { None = 0, FreezePositionX = 1, FreezePositionY = 2, FreezePosition = 3, FreezeRotation = 4, FreezeAll = 7 }
+    public enum RigidbodyConstraints2D { FreezePositionX = 1, FreezeRotation = 4 }
 
     public class Rigidbody2D : Component
     {
@@ -30,7 +30,7 @@ namespace UnityEngine
         public Vector2 size { get; set; } = Vector2.one;
     }
 
-    // Made by a test (or the host) to deliver OnCollisionEnter2D: the collider that was hit.
+    // Passed to OnCollisionEnter2D (the host makes it for a contact): the collider that was hit.
     public class Collision2D
     {
         public Collision2D(Collider2D collider)

@@ -8,7 +8,6 @@ namespace UnityEngine
     {
         internal static double now, unscaled;
         public static float timeScale { get; set; } = 1f;
-        public static float time { get { return (float)now; } }
         public static float deltaTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;

@@ -44,8 +44,6 @@ namespace UnityEngine.SceneManagement
         public bool IsValid() { return data != null; }
         public GameObject[] GetRootGameObjects() { return Host.Roots(data); }
 
-        public static bool operator ==(Scene a, Scene b) { return a.data == b.data; }
-        public static bool operator !=(Scene a, Scene b) { return a.data != b.data; }
         public override bool Equals(object o) { return o is Scene s && s.data == data; }
         public override int GetHashCode() { return data?.handle ?? 0; }
     }
@@ -90,8 +88,6 @@ namespace UnityEngine.SceneManagement
             });
             return op;
         }
-
-        public static AsyncOperation UnloadSceneAsync(string sceneName) { return UnloadSceneAsync(GetSceneByName(sceneName)); }
 
         public static AsyncOperation UnloadSceneAsync(Scene scene)
         {

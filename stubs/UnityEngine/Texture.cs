@@ -3,8 +3,8 @@ using System;
 
 namespace UnityEngine
 {
-    public enum TextureFormat { RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
-    public enum SpriteMeshType { FullRect, Tight }
+    public enum TextureFormat { RGB24 = 3 }
+    public enum SpriteMeshType { FullRect }
 
     public class Texture : Object
     {
