@@ -137,6 +137,26 @@ public class MainMenuTests : World
         NoErrors();
     }
 
+    // Locations opened by the shop, not by their panel's own button, can be played.
+    [Fact]
+    public void LocationsBoughtInShopCanBePlayed()
+    {
+        ShopDialog shop = null;
+        ProductItem item = null;
+        OnScene("Shop", s => { shop = Add<ShopDialog>("Shop"); (item = Add<ProductHandlerGroup>("Item", shop.transform).GetComponent<ProductItem>()).Key = "UnlockAllLocations"; });
+        Launch();
+        Add<ButtonPanel>("ButtonPanel").ShowShop();
+        Host.Run(1f);
+        Hive.InAppPurchases.InAppPurchases.TestSucceedNext(InAppProducts.UnlockAllLocations.Identifier);
+        item.Get();
+        shop.Close("CANCELED");
+        Host.Run(1f);
+        Swipe(2);
+        Assert.False(_menu.LvSelector.Selected.Locked);
+        Assert.True(Play());
+        NoErrors();
+    }
+
     // With keys for the next location the menu opens on it with a pulsing buy button; buying it unlocks the panel.
     [Fact]
     public void KeyLimitMessageStartsOnNextLocationAndBuyingItUnlocksPanel()

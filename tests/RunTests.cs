@@ -142,6 +142,11 @@ public class RunTests : World
         Assert.Equal(1, Open("Pause"));
         Assert.Equal(0f, Time.timeScale);
 
+        DialogManager.Instance.Back();
+        Host.Run(2f);
+        button.OnClick();
+        Host.Run(0.1f);
+        Assert.Equal(1, Open("Pause"));
         Obj.FindObjectOfType<PauseDialog>().Play();
         Host.Run(0.1f);
         button.OnClick();
@@ -159,6 +164,19 @@ public class RunTests : World
         Assert.True(!IsOpen("Gameplay") && IsOpen("MainMenu") && IsOpen("MenuBack"));
         Assert.False(SoundManager.Instance.GetComponent<AudioSource>().isPlaying);
         Assert.Equal(1f, Time.timeScale);
+        NoErrors();
+    }
+
+    [Fact]
+    public void CollectionFromPauseDialogLeavesTheRun()
+    {
+        StartRun();
+        Host.Run(1.5f);
+        Obj.FindObjectOfType<PauseButtonControl>().OnClick();
+        Host.Run(0.1f);
+        Obj.FindObjectOfType<PauseDialog>().OpenCollection();
+        Host.Run(1f);
+        Assert.True(!IsOpen("Gameplay") && IsOpen("Collection") && IsOpen("MenuBack"));
         NoErrors();
     }
 

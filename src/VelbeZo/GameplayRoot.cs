@@ -116,14 +116,18 @@ namespace VelbeZo {
 					handler: (dialog, res) => {
 						// Every result unpauses first, including Exit.
 						Pause = false;
+						_pauseDialogActive = false;
 
 						SceneManager manager = SceneManager.Instance;
 						switch(res) {
-							case "Play":
-								_pauseDialogActive = false;
-								break;
 							case "Exit":
 								Exit();
+								break;
+							case "OpenCollection":
+								GoToCollection();
+								break;
+							case "OpenAchievements":
+								GoToAchievements();
 								break;
 						}
 					},

@@ -36,6 +36,7 @@ namespace VelbeZo.MainMenu {
 		/// </summary>
 		private void HideLockPanel(bool play = true) {
 			LockPanel.transform.StopAllTweens();
+			_locked = false;
 
 			if (play) {
 				LockPanel.SetActive(true);
