@@ -2,7 +2,6 @@ using VelbeZo;
 using Hive;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using Tween;
 using System;
 namespace VelbeZo {
     [SceneName("Loading")]

@@ -4,7 +4,7 @@ using UnityEngine.Audio;
 
 namespace UnityEngine
 {
-    public enum AudioRolloffMode { Logarithmic, Custom }
+    public enum AudioRolloffMode { Custom }
     public enum AudioSourceCurveType { CustomRolloff }
 
     public class AudioClip : Object

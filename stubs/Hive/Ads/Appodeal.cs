@@ -20,11 +20,6 @@ namespace Hive.Ads
     public class AppodealResult
     {
         public bool Watched;
-
-        public override string ToString()
-        {
-            return "Watched: " + Watched;
-        }
     }
 
     public static class Appodeal

@@ -23,14 +23,12 @@ namespace Hive.GameCenter
     public class Achievement : GcAchievement
     {
         public readonly string Key;
-        public readonly string Identifier;
         public readonly int MinValue;
         public readonly int MaxValue;
 
         public Achievement(string key, string identifier, int minValue, int maxValue)
         {
             Key = key;
-            Identifier = identifier;
             MinValue = minValue;
             MaxValue = maxValue;
         }
