@@ -99,7 +99,8 @@ public class TrapTests : World
         Help.Random = new High();
         Host.Run(0.5f);
 
-        Assert.Equal("B(Clone)", list.transform.Cast<Transform>().Single().name);
+        Assert.Equal(1, list.transform.childCount);
+        Assert.Equal("B(Clone)", list.transform.GetChild(0).name);
         Assert.Equal(3, control.GetSpeed());
         Assert.Equal(90 * trap.Timer * 3, Angle(trap), 2);
         Assert.Equal(1.5f * 3, roll.GetComponent<AudioSource>().pitch, 4);

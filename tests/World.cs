@@ -49,11 +49,7 @@ public abstract class World : IDisposable
 
     void OnSceneLoaded(Scene scene, LoadSceneMode mode)
     {
-        if (!_scenes.TryGetValue(scene.name, out var build)) return;
-        var active = SceneManager.GetActiveScene();
-        SceneManager.SetActiveScene(scene);
-        build(scene);
-        if (active.IsValid()) SceneManager.SetActiveScene(active);
+        if (_scenes.TryGetValue(scene.name, out var build)) build(scene);
     }
 
     // A new launch over the same save folder: a fresh world, the scene builders kept.

@@ -54,14 +54,6 @@ namespace UnityEngine.SceneManagement
 
         public static int sceneCount { get { return SceneData.loaded.Count; } }
         public static Scene GetSceneAt(int index) { return new Scene(SceneData.loaded[index]); }
-        public static Scene GetActiveScene() { return new Scene(SceneData.Active); }
-
-        public static bool SetActiveScene(Scene scene)
-        {
-            if (!scene.isLoaded) return false;
-            SceneData.active = scene.data;
-            return true;
-        }
 
         public static Scene GetSceneByName(string name)
         {

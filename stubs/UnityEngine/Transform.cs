@@ -1,10 +1,9 @@
 // Stand-in for Unity's Transform and RectTransform: hierarchy, local/world placement, UI rects from anchors.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parentTrm;
         internal readonly List<Transform> children = new List<Transform>();
@@ -18,7 +17,6 @@ namespace UnityEngine
         public int childCount { get { return children.Count; } }
         internal Transform root { get { var t = this; while ((object)t.parentTrm != null) t = t.parentTrm; return t; } }
         public Transform GetChild(int index) { return children[index]; }
-        public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
         public Transform parent { get { return parentTrm; } set { SetParent(value); } }
 
