@@ -40,23 +40,11 @@ public class DeathTests : World
             view.gameObject.AddComponent<BeetleFactory>();
             var dis = view.GetComponent<Disjointer>();
             dis.DisjointedBodiesRoot = _bodies;
-            var atlas = Resources.LoadAll<Sprite>("Textures/Beetles/Ladybug");
-            for (int i = 0; i < 2; i++)
-            {
-                var part = Add<RectTransform>("Part" + i, view);
-                part.localPosition = new Vector3(10 * i, 20, 0);
-                part.sizeDelta = new Vector2(30, 40 + i);
-                part.gameObject.AddComponent<Rigidbody2D>();
-                part.gameObject.AddComponent<MeshRenderer>();
-                var sm = part.gameObject.AddComponent<SpriteMesh>();
-                sm.Sprite = atlas[i];
-                sm.Color = new Color(1, 0, 0, 1);
-            }
             var c = Add<SlippingPlayerControl>("Control", _bug);
             _pause = Add<PauseButtonControl>("Pause").gameObject;
             c.PauseButtonControl = _pause.GetComponent<PauseButtonControl>();
             c.Acceleration = new AnimationCurve();
-            c.KillEffector = new KillEffector { BloodParticle = new GameObject("Blood"), ViewTrm = view };
+            c.KillEffector = new KillEffector { BloodParticle = new GameObject("Blood"), BurnColor = new Color(1, 0, 0, 1), ViewTrm = view };
             c.OnHit = new RigidbodyEvent();
             c.OnHit.AddListener(dis.Run);
             c.OnNewRecord = new UnityEvent();
@@ -69,7 +57,7 @@ public class DeathTests : World
             sub.Input = input.gameObject.AddComponent<RectTransform>();
             sub.CollisionMediator = Add<CollisionEventMediator>("Hitbox", _bug);
             _mediator = sub.CollisionMediator.gameObject;
-            _trap = Add<BaseObstacle>("Trap").gameObject.AddComponent<BoxCollider2D>();
+            _trap = Object.Instantiate(Resources.Load<GameObject>("Prefabs/Traps/Fire"), null).GetComponentInChildren<Collider2D>();
         });
         OnScene("Fail", s =>
         {
@@ -178,7 +166,7 @@ public class DeathTests : World
         NoErrors();
     }
 
-    // Job 13: at most five snapshots, newest last, saved on pause and laid out again after a new launch.
+    // Job 13: the library bug's and a made bug's own parts break off; at most five snapshots, newest last, saved on pause and laid out again after a new launch.
     [Fact]
     public void SnapshotsCappedAtFiveAndRestoredAfterRelaunch()
     {
@@ -186,22 +174,27 @@ public class DeathTests : World
         Play();
         Die(1000, 0.1f);
         var part = (RectTransform)_bodies.GetChild(0);
-        for (int i = 0; i < 6; i++)
+        for (int i = 0; i < 4; i++)
         {
             part.localPosition = new Vector3(i, 7, 0);
-            if (i < 5) SavedBodyParts.Manager.AddSnapshot();
+            SavedBodyParts.Manager.AddSnapshot();
         }
         Host.Run(2.5f);
+        Player.Instance.MadeBugs.Add(new MadeBeetleItem("Body_long", "Head_horned", "Wings_short", "Bob"));
+        Player.Instance.UsedBeetleId = "[Made]Bob";
+        _fail.Restart();
+        Host.Run(3f);
+        Die(2000, 2.5f);
         Host.Send(boot, "OnApplicationPause", true);
         Launch();
         Play();
-        Assert.Equal(10, _saved.childCount);
         var parts = _saved.GetComponentsInChildren<SpriteMesh>();
+        Assert.Equal(11, parts.Length);
         Assert.Equal(new Vector3(1, 7, 2f), parts[0].transform.localPosition);
-        Assert.Equal(new Vector3(5, 7, 0.4f), parts[8].transform.localPosition);
-        Assert.Equal(new Vector2(30, 41), ((RectTransform)parts[9].transform).sizeDelta);
-        Assert.Equal(("Ladybug_head", "Ladybug_body"), (parts[8].Sprite.name, parts[9].Sprite.name));
-        Assert.Equal(new Color(1, 0, 0, 1), parts[9].Color);
+        Assert.Equal(new Vector2(40, 30), ((RectTransform)parts[7].transform).sizeDelta);
+        Assert.Equal(new[] { "Ladybug_body", "Ladybug_head", "Body_long", "Head_horned", "Wings_short" }, parts.Skip(6).Select(x => x.Sprite.name));
+        Assert.Equal(new[] { "Ladybug", "Ladybug", "Custom", "Custom", "Custom" }, parts.Skip(6).Select(x => x.Sprite.texture.name));
+        Assert.All(parts, x => Assert.Equal(new Color(1, 0, 0, 1), x.Color));
         NoErrors();
     }
 }

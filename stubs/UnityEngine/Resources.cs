@@ -32,6 +32,8 @@ namespace UnityEngine
         {
             var t = systemTypeInstance;
             if (typeof(Component).IsAssignableFrom(t)) return (Load(path, typeof(GameObject)) as GameObject)?.GetComponent(t);
+            // "<atlas>#<sprite>" names one sprite of an atlas.
+            if (path.Contains('#') && !cache.ContainsKey(path)) LoadAll<Sprite>(path.Remove(path.IndexOf('#')));
             if (!cache.TryGetValue(path, out var o))
             {
                 var file = Path.Combine(Root, path + ".json");
