@@ -34,6 +34,8 @@ public class RunTests : World
 
     static Trap[] Traps(GameObject level) { return level.GetComponentsInChildren<Trap>(); }
 
+    static float[] Ys(GameObject level) { return Traps(level).Select(t => t.transform.position.y).ToArray(); }
+
     static int Open(string name) { return Enumerable.Range(0, Engine.sceneCount).Count(i => Engine.GetSceneAt(i).name == name); }
 
     // Bugs keeps the first Player; each test world has its own.
@@ -69,6 +71,7 @@ public class RunTests : World
             sub.Input = input.transform as RectTransform;
             sub.CollisionMediator = mediator;
             level = Rect("Level", root.transform);
+            ((RectTransform)level.transform).pivot = new Vector2(0.5f, 0);
             level.AddComponent<LevelManager>();
             var gen = Generator(level);
             gen.End = Rect("End", level.transform).transform as RectTransform;
@@ -95,6 +98,8 @@ public class RunTests : World
         Assert.Equal(new[] { "Saw", "Spikes", "Fire", "Saw" }, traps.Select(t => t.name.Replace("(Clone)", "")));
         Assert.Equal(new[] { 1f, 1.5f, 2f, 2.5f }, traps.Select(t => t.Level));
         Assert.Same(Generator(level).End, level.transform.GetChild(4));
+        var ys = Ys(level);
+        Assert.Equal(new[] { 400f, 400f, 400f }, ys.Skip(1).Select((y, i) => y - ys[i]));
 
         var coin = level.GetComponentInChildren<Coin>().GetComponent<Collider2D>();
         Host.Send(player, "OnTriggerStay2D", coin);
@@ -114,12 +119,15 @@ public class RunTests : World
 
         Host.Send(level, "OnTriggerStay2D", pc);
         Assert.Equal(2.5f, Traps(level)[4].Level);
+        ys = Ys(level);
+        Assert.Equal(ys[3] + 400, ys[4]);
         var lt = (RectTransform)level.transform;
         var height = lt.sizeDelta.y;
         Host.Send(traps[0].gameObject, "OnTriggerStay2D", pc);
         Host.Run(0.05f);
         Assert.True(traps[0] == null);
         Assert.Equal(height + 400, lt.sizeDelta.y);
+        Assert.Equal(ys.Skip(1), Ys(level));
 
         player.transform.localPosition = new Vector3(0, 700, 0);
         Host.Send(Obj.FindObjectOfType<GameplayCamControl>().gameObject, "OnTriggerStay2D", pc);

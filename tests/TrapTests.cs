@@ -18,11 +18,6 @@ public class TrapTests : World
     static Trap Saw(float level, Transform parent = null)
     {
         var trap = Object.Instantiate(Resources.Load<GameObject>("Prefabs/Traps/Saw"), parent).GetComponent<Trap>();
-        var p = trap.gameObject.AddComponent<ValueParameter>();
-        p.Depend = Dependence.Level;
-        p.Start = 1;
-        p.Koef = 0.1f;
-        trap.TimeScale.Value = p;
         trap.InitLevel(level);
         return trap;
     }
@@ -113,7 +108,6 @@ public class TrapTests : World
         var root = Add<GameplayRoot>("Gameplay");
         var changer = Add<StyleChanger>("Changer", root.transform);
         var saw = Saw(0, changer.transform).transform.GetChild(0);
-        saw.gameObject.AddComponent<Styler>();
         var source = saw.GetComponent<AudioSource>();
         Host.Run(0.2f);
         Assert.Equal("trap_saw_garden", source.clip.name);

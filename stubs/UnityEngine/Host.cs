@@ -252,6 +252,7 @@ namespace UnityEngine
             foreach (var r in routines) if (r.owner.go.destroyed) r.done = true;
             var p = go.trm.parentTrm;
             if ((object)p != null) p.children.Remove(go.trm);
+            Send(p?.gameObject, "OnTransformChildrenChanged");
         }
 
         internal static void DontDestroy(Object o)
@@ -296,6 +297,7 @@ namespace UnityEngine
             }
             else root.ownScene = SceneData.Active;
             Refresh(root);
+            Send(parent?.gameObject, "OnTransformChildrenChanged");
             return map[original];
         }
 

@@ -64,6 +64,7 @@ namespace UnityEngine
             Vector3 pos = position, sc = lossy;
             Quaternion rot = rotation;
             var oldRoot = root.gameObject.ownScene;
+            var old = parentTrm;
             if ((object)parentTrm != null) parentTrm.children.Remove(this);
             parentTrm = p;
             if ((object)p != null) p.children.Add(this);
@@ -76,6 +77,8 @@ namespace UnityEngine
                 position = pos;
             }
             Host.Refresh(go);
+            Host.Send(old?.gameObject, "OnTransformChildrenChanged");
+            Host.Send(p?.gameObject, "OnTransformChildrenChanged");
         }
 
         public void SetAsLastSibling()
@@ -83,6 +86,7 @@ namespace UnityEngine
             if ((object)parentTrm == null) return;
             parentTrm.children.Remove(this);
             parentTrm.children.Add(this);
+            Host.Send(parentTrm.gameObject, "OnTransformChildrenChanged");
         }
 
         public Transform Find(string n)

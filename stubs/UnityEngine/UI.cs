@@ -56,6 +56,8 @@ namespace UnityEngine.UI
 
         protected virtual void OnEnable() => SetDirty();
 
+        protected virtual void OnTransformChildrenChanged() => SetDirty();
+
         protected virtual void OnDisable()
         {
             m_Tracker.Clear();
