@@ -10,6 +10,7 @@ using Engine = UnityEngine.SceneManagement.SceneManager;
 public class AchievementTests : World
 {
     readonly List<string> _shown = new List<string>();
+    Sprite _icon;
 
     public AchievementTests()
     {
@@ -19,6 +20,7 @@ public class AchievementTests : World
             m.SetMessage = new StringEvent();
             m.SetProgress = new StringEvent();
             m.SetIcon = new SpriteEvent();
+            m.SetIcon.AddListener(i => _icon = i);
             m.SetMessage.AddListener(_shown.Add);
             m.SetProgress.AddListener(p => _shown[_shown.Count - 1] += " " + p);
             m.IconsAtlas = new Texture2D(2, 2) { name = "Achievements" };
@@ -39,6 +41,7 @@ public class AchievementTests : World
         for (int i = 0; i < 10; i++) { Achievements.DieXTimes.Value++; Host.Run(0.5f); }
         Assert.True(IsOpen("AchievementMessage"));
         Assert.Equal(new[] { "Die 10 times 10/10" }, _shown);
+        Assert.Equal("Die0", _icon.name);
         Host.Run(4f);
         Assert.False(IsOpen("AchievementMessage"));
 
@@ -71,6 +74,7 @@ public class AchievementTests : World
         Assert.Equal(new[] { "Die 10 times", "10/10", "Die 100 times", "10/100" }, new[] { panels[0].Message, panels[0].Progress, panels[1].Message, panels[1].Progress });
         Assert.True(panels[0].Back.activeInHierarchy);
         Assert.False(panels[1].Back.activeInHierarchy);
+        Assert.Equal(new[] { "Die0", "None" }, new[] { panels[0].IconSprite.name, panels[1].IconSprite.name });
         Assert.Equal(Achievements.CoinsByName.TitleKey, panels[23].Message);
 
         int seen = GameCenter.ShownCount;

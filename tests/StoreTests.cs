@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using Hive;
 using Hive.Ads;
 using Hive.Market;
@@ -181,7 +182,7 @@ public class StoreTests : World
     }
 
     [Fact]
-    public void RemoveAdsHidesBannerAndNoAdsButtons()
+    public void RemoveAdsHidesBannerAndNoAdsButtonsAndRestoreGivesItBackOnNewSave()
     {
         ProductItem item = null;
         OnScene("RemoveAds", s => item = Item("RemoveAds", Add<RemoveAdsDialog>("RemoveAds").transform).GetComponent<ProductItem>());
@@ -201,6 +202,18 @@ public class StoreTests : World
         Assert.False(Appodeal.BannerVisible);
         Assert.False(Options.NoAdsButton.activeInHierarchy);
         Assert.False(Panel.transform.Find("NoAds").gameObject.activeInHierarchy);
+        NoErrors();
+
+        Directory.Delete(SaveDir, true);
+        Launch();
+        Assert.False(Player.Instance.IsNoAdsPurchased);
+        Assert.True(Appodeal.BannerVisible);
+        Panel.ShowOptions();
+        Host.Run(1);
+        Options.RestorePurchase();
+        Host.Run(1);
+        Assert.True(Player.Instance.IsNoAdsPurchased);
+        Assert.False(Appodeal.BannerVisible);
         NoErrors();
     }
 

@@ -21,6 +21,8 @@ public abstract class World : IDisposable
         Application.persistentDataPath = SaveDir;
         SceneManager.sceneLoaded += OnSceneLoaded;
         NewProcess();
+        // The store keeps what a player bought across launches and saves; each test is a new player.
+        Set(typeof(Hive.InAppPurchases.InAppPurchases), "_bought", new List<Hive.InAppPurchases.InAppProduct>());
     }
 
     // A launch is a new process: the game's static caches and the shared random source start over.

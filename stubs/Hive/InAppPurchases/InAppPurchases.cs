@@ -1,6 +1,6 @@
 // Stand-in for the framework's billing layer: there is no store here, so it answers unpaid (product data not
 // available, purchases fail, restore finds nothing). Only a test's own InAppPurchases.TestSucceedNext(productId)
-// makes that product's data available and its next purchase succeed.
+// makes that product's data available and its next purchase succeed; a restore then finds the products so bought.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -52,6 +52,7 @@ namespace Hive.InAppPurchases
     {
         public static readonly List<InAppProduct> Products = new List<InAppProduct>();
         private static readonly HashSet<string> _testPaid = new HashSet<string>();
+        private static List<InAppProduct> _bought = new List<InAppProduct>();
 
         public static void TestSucceedNext(string productId)
         {
@@ -83,15 +84,16 @@ namespace Hive.InAppPurchases
         public static void PurchaseProduct(InAppProduct product, InAppEventHandler handler)
         {
             var args = new InAppEventArgs { Succeeded = _testPaid.Remove(product.Identifier), Products = new[] { product } };
-            if (!args.Succeeded) args.Error = "Purchase failed: not paid";
+            if (args.Succeeded) _bought.Add(product);
+            else args.Error = "Purchase failed: not paid";
             Debug.LogFormat("InAppPurchases: purchase {0}: {1}", product.Identifier, args);
             if (handler != null) handler(null, args);
         }
 
         public static void RestorePurchases(InAppEventHandler handler)
         {
-            Debug.Log("InAppPurchases: restore found nothing");
-            if (handler != null) handler(null, new InAppEventArgs { Succeeded = true });
+            Debug.LogFormat("InAppPurchases: restore found {0} products", _bought.Count);
+            if (handler != null) handler(null, new InAppEventArgs { Succeeded = true, Products = _bought.ToArray() });
         }
 
         private static bool Load(InAppProduct product)
