@@ -57,7 +57,7 @@ public class DeathTests : World
             sub.Input = input.gameObject.AddComponent<RectTransform>();
             sub.CollisionMediator = Add<CollisionEventMediator>("Hitbox", _bug);
             _mediator = sub.CollisionMediator.gameObject;
-            _trap = Object.Instantiate(Resources.Load<GameObject>("Prefabs/Traps/Fire"), null).GetComponentInChildren<Collider2D>();
+            _trap = Object.Instantiate(Resources.Load<GameObject>("Prefabs/Traps/Fire"), null).transform.GetComponentInChildren<Collider2D>();
         });
         OnScene("Fail", s =>
         {

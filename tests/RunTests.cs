@@ -101,7 +101,7 @@ public class RunTests : World
         var ys = Ys(level);
         Assert.Equal(new[] { 400f, 400f, 400f }, ys.Skip(1).Select((y, i) => y - ys[i]));
 
-        var coin = level.GetComponentInChildren<Coin>().GetComponent<Collider2D>();
+        var coin = level.transform.GetComponentInChildren<Coin>().GetComponent<Collider2D>();
         Host.Send(player, "OnTriggerStay2D", coin);
         Host.Send(player, "OnTriggerStay2D", coin);
         Host.Frame(0.02f);
@@ -226,7 +226,7 @@ public class RunTests : World
             Help.Random = new Dice(roll);
             p.PlayedLocation = loc;
             gen.Next(trap.transform as RectTransform);
-            var o = trap.GetComponentInChildren<BaseObstacle>();
+            var o = trap.transform.GetComponentInChildren<BaseObstacle>();
             got.Add(o == null ? "" : o is Coin c ? "Coin" + c.Value : "Key");
             picks.Add(o);
         }

@@ -82,7 +82,6 @@ namespace UnityEngine
             return l.ToArray();
         }
 
-        public T GetComponentInChildren<T>(bool includeInactive = false) { return trm.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return trm.GetComponentsInChildren<T>(includeInactive); }
     }
 }

@@ -68,13 +68,6 @@ namespace UnityEngine
                             if (s is T ts) l.Add(ts);
                         }
             }
-            var dir = Path.Combine(Root, path);
-            if (Directory.Exists(dir))
-                foreach (var f in Directory.GetFiles(dir, "*.json", SearchOption.AllDirectories).OrderBy(x => x, StringComparer.Ordinal))
-                {
-                    var rel = Path.GetRelativePath(Root, f).Replace('\\', '/');
-                    if (Load(rel.Substring(0, rel.Length - 5), typeof(Object)) is T x) l.Add(x);
-                }
             return l.ToArray();
         }
 

@@ -13,7 +13,6 @@ namespace Hive.InAppPurchases
 
     public enum InAppProductState
     {
-        NotLoaded,
         Loaded,
         NotAvailable
     }
@@ -21,14 +20,12 @@ namespace Hive.InAppPurchases
     public class InAppProduct
     {
         public readonly string Identifier;
-        public readonly InAppProductType Type;
         public InAppProductState State;
         public string FormattedPrice;
 
         public InAppProduct(string identifier, InAppProductType type)
         {
             Identifier = identifier;
-            Type = type;
         }
     }
 
