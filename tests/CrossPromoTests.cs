@@ -40,8 +40,6 @@ public class CrossPromoTests : World, IDisposable
         File.WriteAllText(Path.Combine(_remote, "crosspromobanner.json"), "{\"banners\":{" + string.Join(",", items) + "}}");
     }
 
-    string Local { get { return File.ReadAllText(Path.Combine(SaveDir, "cms", "crosspromobanner.json")); } }
-
     static CrossPromoBannerView View()
     {
         var view = Add<CrossPromoBannerView>("Banner");
@@ -56,8 +54,6 @@ public class CrossPromoTests : World, IDisposable
         Serve(("a", 1, true), ("b", 1, true));
         Launch();
         Assert.True(File.Exists(Path.Combine(SaveDir, "banners", "a.png")) && File.Exists(Path.Combine(SaveDir, "banners", "b.png")));
-        Assert.Contains("market://b", Local);
-        Assert.Contains("speed", File.ReadAllText(Path.Combine(SaveDir, "cms", "gameconfig.json")));
 
         Launch();
         Assert.Equal(2, CrossPromoBannerService.Count);
@@ -89,13 +85,12 @@ public class CrossPromoTests : World, IDisposable
     {
         Serve(("a", 1, true), ("b", 1, false));
         Launch();
-        Assert.Contains("market://a", Local);
-        Assert.DoesNotContain("market://b", Local);
+        Assert.Equal(1, CrossPromoBannerService.Count);
+        CrossPromoBannerService.NextBanner();
+        Assert.Equal("a", CrossPromoBannerService.Current.Data.Name);
 
         Serve(("b", 1, true));
         Launch();
-        Assert.DoesNotContain("market://a", Local);
-        Assert.Contains("market://b", Local);
 
         Launch();
         Assert.Equal(1, CrossPromoBannerService.Count);

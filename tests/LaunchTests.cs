@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using Hive.Market;
 using UnityEngine;
@@ -26,8 +25,9 @@ public class LaunchTests : World
 
         Player.Instance.Coins = 7;
         Host.Send(boot, "OnApplicationPause", true);
-        Assert.Contains("7", File.ReadAllText(Path.Combine(SaveDir, "Player.json")));
         NoErrors();
+        Launch();
+        Assert.Equal(7, Player.Instance.Coins);
     }
 
     [Fact]

@@ -172,7 +172,12 @@ public class MainMenuTests : World
         Assert.True(lp.CoinsItem.gameObject.activeInHierarchy && lp.InAppItem.gameObject.activeInHierarchy && !lp.Message.activeInHierarchy);
         Assert.True(lp.Next.Message.activeInHierarchy && !lp.Next.CoinsItem.gameObject.activeInHierarchy);
 
-        lp.CoinsItem.GetComponent<ProductHandlerGroup>().SucceededPart.OnSucceeded.AddListener(lp.Unlock);
+        string price = null;
+        var g = lp.CoinsItem.GetComponent<ProductHandlerGroup>();
+        g.TextPricePart.OnPriceChanged.AddListener(p => price = p);
+        lp.CoinsItem.Load();
+        Assert.Equal("20", price);
+        g.SucceededPart.OnSucceeded.AddListener(lp.Unlock);
         lp.CoinsItem.Get();
         Host.Run(1f);
         Assert.Equal(0, Player.Instance.Keys);

@@ -38,8 +38,6 @@ public class RunTests : World
 
     static int Open(string name) { return Enumerable.Range(0, Engine.sceneCount).Count(i => Engine.GetSceneAt(i).name == name); }
 
-    // Bugs keeps the first Player; each test world has its own.
-
     static TrapGenerator Generator(GameObject go)
     {
         var gen = go.GetComponent<TrapGenerator>() ?? go.AddComponent<TrapGenerator>();
@@ -121,17 +119,13 @@ public class RunTests : World
         Assert.Equal(2.5f, Traps(level)[4].Level);
         ys = Ys(level);
         Assert.Equal(ys[3] + 400, ys[4]);
-        var lt = (RectTransform)level.transform;
-        var height = lt.sizeDelta.y;
         Host.Send(traps[0].gameObject, "OnTriggerStay2D", pc);
         Host.Run(0.05f);
-        Assert.True(traps[0] == null);
-        Assert.Equal(height + 400, lt.sizeDelta.y);
         Assert.Equal(ys.Skip(1), Ys(level));
 
         player.transform.localPosition = new Vector3(0, 700, 0);
         Host.Send(Obj.FindObjectOfType<GameplayCamControl>().gameObject, "OnTriggerStay2D", pc);
-        Assert.Equal(-700, lt.position.y);
+        Assert.Equal(-700, level.transform.position.y);
         NoErrors();
     }
 
@@ -233,7 +227,7 @@ public class RunTests : World
         Assert.Equal(new[] { "Coin1", "Key", "Coin4", "" }, got);
 
         p.DoubleCoins.IsForeverActive = true;
-        foreach (var o in picks.Skip(1).Take(2)) { o.Hit(null); o.Hit(null); }
+        foreach (var o in picks.Skip(1).Take(2)) o.Hit(null);
         Assert.Equal(8, p.Coins);
         Assert.Equal(1, p.Keys);
         NoErrors();

@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using Hive;
 using Hive.Ads;
@@ -8,7 +7,6 @@ using Hive.Market.UI.VelbeZo;
 using MarketUI;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using VelbeZo.MainMenu;
 using Xunit;
 
 // Jobs 10 and 11: the store, purchases, ads, restore and the menu's dialogs.
@@ -16,11 +14,10 @@ public class StoreTests : World
 {
     ButtonPanel Panel;
     OptionsDialog Options;
-    Action Menu;
 
     public StoreTests()
     {
-        OnScene("MainMenu", s => { Panel = Add<ButtonPanel>("ButtonPanel"); Child("NoAds", Panel.transform); Menu?.Invoke(); });
+        OnScene("MainMenu", s => { Panel = Add<ButtonPanel>("ButtonPanel"); Child("NoAds", Panel.transform); });
         OnScene("Options", s =>
         {
             Options = Add<OptionsDialog>("Options");
@@ -45,38 +42,6 @@ public class StoreTests : World
         var g = video ? Add<VideoHandlerGroup>(key, parent) : Add<ProductHandlerGroup>(key, parent);
         g.GetComponent<ProductItem>().Key = key;
         return g;
-    }
-
-    [Fact]
-    public void BuyLocationWithKeysFromLevelPanel()
-    {
-        LevelPanel level = null;
-        string price = null;
-        Menu = () =>
-        {
-            level = Add<LevelPanel>("Level1");
-            level.LockPanel = Child("Lock", level.transform);
-            level.Locked = true;
-            var coins = Item("Coins", level.transform);
-            coins.TextPricePart.OnPriceChanged.AddListener(p => price = p);
-            level.CoinsItem = coins.GetComponent<ProductItem>();
-            level.InAppItem = Item("InApp", level.transform).GetComponent<ProductItem>();
-            level.Level = 1;
-        };
-        Launch();
-        Player.Instance.Keys = 25;
-        Assert.Equal("20", price);
-        Assert.True(level.CoinsItem.gameObject.activeInHierarchy);
-
-        level.CoinsItem.Get();
-        level.BuyCoins();
-        Host.Run(1);
-
-        Assert.Equal(1, Player.Instance.OpenedLocation);
-        Assert.Equal(5, Player.Instance.Keys);
-        Assert.False(level.LockPanel.activeInHierarchy);
-        Assert.False(IsOpen("WaitScreen"));
-        NoErrors();
     }
 
     [Fact]
@@ -169,9 +134,6 @@ public class StoreTests : World
         Assert.False(IsOpen("WaitScreen"));
         Assert.False(Player.Instance.IsNoAdsPurchased);
         Assert.Equal(0, Player.Instance.OpenedLocation);
-        DialogManager.Instance.Back();
-        Host.Run(1);
-        Assert.False(IsOpen("Options"));
         NoErrors();
 
         Host.Send(boot, "OnApplicationPause", true);

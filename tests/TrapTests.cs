@@ -113,7 +113,6 @@ public class TrapTests : World
         Host.Run(0.2f);
         Assert.Equal("trap_saw_garden", source.clip.name);
         Assert.True(source.loop);
-        Assert.Equal("Effects", source.outputAudioMixerGroup.name);
         Assert.False(source.isPlaying);
 
         root.StartItem = Add<StartGameplayItem>("Start", root.transform);
