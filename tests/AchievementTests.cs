@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Hive.GameCenter;
 using UnityEngine;
-using UnityExtensions.Events;
 using VelbeZo.UI.Achievements;
 using Xunit;
 using Engine = UnityEngine.SceneManagement.SceneManager;
@@ -17,9 +16,6 @@ public class AchievementTests : World
         OnScene("AchievementMessage", s =>
         {
             var m = Add<AchievementMessage>("AchievementMessage");
-            m.SetMessage = new StringEvent();
-            m.SetProgress = new StringEvent();
-            m.SetIcon = new SpriteEvent();
             m.SetIcon.AddListener(i => _icon = i);
             m.SetMessage.AddListener(_shown.Add);
             m.SetProgress.AddListener(p => _shown[_shown.Count - 1] += " " + p);
@@ -58,9 +54,6 @@ public class AchievementTests : World
             panel.gameObject.AddComponent<RectTransform>();
             panel.Back = new GameObject("Back");
             panel.Back.transform.SetParent(panel.transform);
-            panel.SetMessage = new StringEvent();
-            panel.SetProgress = new StringEvent();
-            panel.SetIcon = new SpriteEvent();
             list.PanelPrefab = panel.gameObject;
             Add<AchievementsCenterButton>("Center", screen.transform).SpriteMesh = Add<MeshTools.SpriteMesh>("Icon");
         });

@@ -4,7 +4,6 @@ using Collection;
 using Hive;
 using UnityEngine;
 using UnityExtensions;
-using UnityExtensions.Events;
 using VelbeZo.UI.Collection;
 using Xunit;
 
@@ -96,8 +95,6 @@ public class CollectionTests : World
         OnScene("Modal", s =>
         {
             modal = Add<Modal>("Modal");
-            modal.OnSetTitle = new StringEvent(); modal.OnSetMessage = new StringEvent();
-            modal.OnSetOkLabel = new StringEvent(); modal.OnSetCancelLabel = new StringEvent();
         });
         var p = Player.Instance;
         var bug = new MadeBeetleItem("Body_oval", "Head_round", "Wings_short", "Bob");

@@ -2,10 +2,8 @@ using Hive.Market.UI;
 using Hive.Market.UI.VelbeZo;
 using MeshTools;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityExtensions;
-using UnityExtensions.Events;
 using VelbeZo.MainMenu;
 using Xunit;
 
@@ -58,7 +56,7 @@ public class MainMenuTests : World
         OnScene("MenuBack", s => Add<MenuBack>("MenuBack"));
         OnScene("LevelPreview", s => Add<LevelPreviewScreen>("LevelPreview"));
         OnScene("Loading", s => { var l = Add<VelbeZo.LoadingScreen>("Loading"); l.Logo = Add<RectTransform>("Logo", l.transform); });
-        OnScene("WarningMessage", s => (Add<WarningMessage>("Warning").SetMessage = new StringEvent()).AddListener(t => _warning = t));
+        OnScene("WarningMessage", s => Add<WarningMessage>("Warning").SetMessage.AddListener(t => _warning = t));
     }
 
     // The panel prefabs as their files hold them: lock, message, buy buttons and the preview mask.
@@ -71,9 +69,7 @@ public class MainMenuTests : World
         lp.gameObject.AddComponent<LevelPanelMask>().Panel = lp;
         lp.InAppItem = Add<ProductItem>("InApp", lp.transform);
         lp.CoinsItem = Add<ProductItem>("Coins", lp.transform);
-        var g = lp.CoinsItem.gameObject.AddComponent<ProductHandlerGroup>();
-        g.LoadPart.StartLoad = g.LoadPart.EndLoad = g.ConsumedPart.OnSetConsumed = g.ConsumedPart.OnSetNotConsumed = g.SucceededPart.OnSucceeded = new UnityEvent();
-        g.TextPricePart.OnPriceChanged = new StringEvent();
+        lp.CoinsItem.gameObject.AddComponent<ProductHandlerGroup>();
         return lp.gameObject;
     }
 

@@ -3,7 +3,6 @@ using Hive;
 using Maker;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityExtensions.Events;
 using Xunit;
 
 // Job 8: the bug maker, from the collection's creator cell back to the collection.
@@ -19,7 +18,6 @@ public class MakerTests : World
         OnScene("WarningMessage", s =>
         {
             var w = Add<WarningMessage>("Warning");
-            w.SetMessage = new StringEvent();
             w.SetMessage.AddListener(_warnings.Add);
         });
     }
@@ -30,7 +28,6 @@ public class MakerTests : World
         var m = _maker = Add<MakerScreen>("Maker");
         T A<T>(string name) where T : Component { return Add<T>(name, m.transform); }
         m.TextEditor = A<Maker.TextEditor>("Name");
-        m.TextEditor.OnChangeText = new StringEvent();
         m.TotalPrice = A<TotalPrice>("Total");
         m.TotalPrice.Counter = A<TextLabel>("Counter");
         var p = m.Preview = A<BeetlePreview>("Preview");
