@@ -1,5 +1,5 @@
 // Stand-in for the framework's billing layer: there is no store here, so it answers unpaid (product data not
-// available, purchases fail, restore finds nothing). Only a test's own InAppPurchases.TestSucceedNext(productId)
+// available, purchases fail, restore finds nothing paid). Only a test's own InAppPurchases.TestSucceedNext(productId)
 // makes that product's data available and its next purchase succeed; a restore then finds the products so bought.
 using System.Collections.Generic;
 using UnityEngine;
