@@ -87,7 +87,7 @@ public class AppDelegate : AppDelegateBase
       Hive.Market.PurchaseCollection.Instance.AddRestoreService(new Hive.Market.InAppRestoreService());
 
       var cmsConfig = new Hive.Cms.HiveCmsConfig()
-        .UseLegacyAzureStorageBackend("http://appconfdata.example/buggs")
+        .UseLegacyAzureStorageBackend("https://appconfdata.example/buggs")
         .AddService(new GameConfigService())
         .AddService(new CrossPromoBannerService());
       Hive.Cms.HiveCms.Instance.Start(cmsConfig);

@@ -222,14 +222,15 @@ public class CrossPromoBannerService : Hive.Cms.HiveCmsService
 
 		try
 		{
-			textureData.LoadImage(data);
+			if (!textureData.LoadImage(data))
+				return null;
 		}
         catch
 		{
 			return null;
 		}
 
-		// The bytes are written to disk only after LoadImage has not thrown.
+		// The bytes are written to disk only after LoadImage has read them as an image.
 		Directory.CreateDirectory(Path.GetDirectoryName(filePath));
 		var fStream = StorageFileStream.Create(filePath);
 		fStream.Write(data, 0, data.Length);
@@ -247,6 +248,7 @@ public class CrossPromoBannerService : Hive.Cms.HiveCmsService
 			var data = new byte[size];
 
 			fileStream.Read(data, 0, size);
+			fileStream.Close();
 			var textureData = new Texture2D(2, 2);
 			textureData.LoadImage(data);
 

@@ -151,7 +151,7 @@ public abstract class PlayerControl : MonoBehaviour
       {
          OnNewRecord.Invoke();
       }
-      // Written unconditionally, so a shorter run overwrites a higher stored record.
+      // The record setter keeps the higher value, so a shorter run leaves the record as it is.
       p.Records[location] = lengthInPoints;
 
       Achievements.DieXTimes.Value++;

@@ -157,6 +157,10 @@ public class CollectionTests : World
         Host.Run(0.5f);
         Assert.False(IsOpen("OpenBug"));
         Assert.True(IsOpen("Collection"));
+        _screen.Exit();
+        Host.Run(2f);
+        Assert.False(IsOpen("Collection"));
+        Assert.Null(bugs.OnUnlockedChanged);
         NoErrors();
     }
 }

@@ -89,6 +89,10 @@ public class CrossPromoTests : World, IDisposable
         CrossPromoBannerService.NextBanner();
         Assert.Equal("a", CrossPromoBannerService.Current.Data.Name);
 
+        File.WriteAllBytes(Path.Combine(_remote, "b.png"), new byte[] { 1, 2, 3 });
+        Launch();
+        Assert.False(File.Exists(Path.Combine(SaveDir, "banners", "b.png")));
+
         Serve(("b", 1, true));
         Launch();
 

@@ -1,3 +1,4 @@
+using System.Linq;
 using Hive.Market.UI;
 using Hive.Market.UI.VelbeZo;
 using MeshTools;
@@ -130,6 +131,28 @@ public class MainMenuTests : World
         Assert.Equal(1, Player.Instance.PlayedLocation);
         Swipe(-3);
         Assert.True(Play());
+        NoErrors();
+    }
+
+    // Masks that register out of level order still reveal the page of their own level.
+    [Fact]
+    public void PreviewMaskRevealsThePageOfItsLevelWhateverOrderMasksRegister()
+    {
+        var preview = Add<PreviewMask>("PreviewMask");
+        preview.Scroll = Add<PageScroll>("Scroll");
+        preview.Scroll.PageCount = 5;
+        preview.Scroll.OnChangePage.AddListener(preview.OnChangePage);
+        var masks = new LevelPanelMask[4];
+        for (int level = 3; level >= 0; level--)
+        {
+            var panel = new GameObject("Panel");
+            panel.SetActive(false);
+            panel.AddComponent<LevelPanel>().Level = level;
+            (masks[level] = Add<LevelPanelMask>("Mask")).Panel = panel.GetComponent<LevelPanel>();
+        }
+        preview.Scroll.SwitchToPage(2);
+        Host.Run(3f);
+        Assert.Equal(new[] { 1f, 1f, 0f, 1f }, masks.Select(m => m.GetComponent<BaseSpriteMesh>().Color.a));
         NoErrors();
     }
 

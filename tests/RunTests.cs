@@ -203,6 +203,8 @@ public class RunTests : World
         Help.Random = new Dice(Enumerable.Repeat(0.1, 11).ToArray());
         Assert.Equal(new[] { "Saw", "Saw" }, new WeightPicker().Get(2, out end).Select(g => g.name));
         Assert.False(end);
+        Help.Random = new Dice(0.9);
+        Assert.Equal("Fire", new Picker().Get(1, out end)[0].name);
     }
 
     // One roll gives a coin worth location + 1 or, under the location's key chance, a key; pickups count once.

@@ -134,6 +134,9 @@ public class StoreTests : World
         Assert.False(IsOpen("WaitScreen"));
         Assert.False(Player.Instance.IsNoAdsPurchased);
         Assert.Equal(0, Player.Instance.OpenedLocation);
+        bool restored = false;
+        new Hive.Market.PurchaseCollection().Restore(() => restored = true);
+        Assert.True(restored);
         NoErrors();
 
         Host.Send(boot, "OnApplicationPause", true);

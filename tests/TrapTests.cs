@@ -102,7 +102,7 @@ public class TrapTests : World
         NoErrors();
     }
 
-    // A trap sound takes the current style's clip, restyles through StyleChanger, and pauses and resumes with the game.
+    // A trap sound takes the current style's clip, restyles through StyleChanger, and pauses and resumes with the game; a loop never started stays silent.
     [Fact]
     public void TrapSoundTakesStyleClipAndFollowsPause()
     {
@@ -110,6 +110,9 @@ public class TrapTests : World
         var changer = Add<StyleChanger>("Changer", root.transform);
         var saw = Saw(0, changer.transform).transform.GetChild(0);
         var source = saw.GetComponent<AudioSource>();
+        var quiet = Add<LoopSfx>("Quiet", root.transform);
+        quiet.IsPlayOnStart = false;
+        quiet.Patch = "Saw";
         Host.Run(0.2f);
         Assert.Equal("trap_saw_garden", source.clip.name);
         Assert.True(source.loop);
@@ -124,6 +127,10 @@ public class TrapTests : World
         root.Pause = true;
         Host.Run(0.1f);
         Assert.False(source.isPlaying);
+        root.Pause = false;
+        Host.Run(0.1f);
+        Assert.True(source.isPlaying);
+        Assert.False(quiet.GetComponent<AudioSource>().isPlaying);
         NoErrors();
     }
 }

@@ -12,6 +12,11 @@ namespace Collection
 			OnChangeBugCount(Player.Instance.Bugs.Unlocked.Count);
 		}
 
+		void OnDestroy()
+		{
+			Player.Instance.Bugs.OnUnlockedChanged -= OnChangeBugCount;
+		}
+
 		void OnChangeBugCount(int unlocked)
 		{
 			var player = Player.Instance;

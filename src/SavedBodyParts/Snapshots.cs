@@ -287,9 +287,9 @@ namespace SavedBodyParts
                   string colorString = p.Data.OptStringFromPath(root + ".Color");
                   if (!string.IsNullOrEmpty(colorString))
                   {
-                     // On a parse failure, TryParseHtmlString sets the colour to its default
-                     // value, transparent black.
-                     ColorUtility.TryParseHtmlString(colorString, out _color);
+                     // Saved without "#"; on a parse failure, TryParseHtmlString sets the colour to
+                     // its default value, transparent black.
+                     ColorUtility.TryParseHtmlString("#" + colorString, out _color);
                   }
                   else
                   {
@@ -305,7 +305,7 @@ namespace SavedBodyParts
                   p.Data.SetStringToPath(root + ".Texture", _textureName);
                   p.Data.SetStringToPath(root + ".Sprite", _spriteName);
 
-                  // Stored as hex RGBA without "#"; the load path parses it back with
+                  // Stored as hex RGBA without "#"; the load path adds it back and parses it with
                   // TryParseHtmlString.
                   string colorString = ColorUtility.ToHtmlStringRGBA(_color);
                   p.Data.SetStringToPath(root + ".Color", colorString);

@@ -32,11 +32,11 @@ namespace UnityEngine
 
     public static class ColorUtility
     {
-        // Hex RRGGBB or RRGGBBAA, with or without a leading '#'.
+        // Hex #RRGGBB or #RRGGBBAA; the leading '#' is required.
         public static bool TryParseHtmlString(string s, out Color color)
         {
             color = default;
-            string h = s == null ? "" : s.TrimStart('#');
+            string h = s != null && s.StartsWith('#') ? s.Substring(1) : "";
             if ((h.Length != 6 && h.Length != 8) || !uint.TryParse(h, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out uint v))
             {
                 return false;

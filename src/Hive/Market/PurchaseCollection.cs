@@ -73,6 +73,12 @@ namespace Hive.Market
       if (cb == null)
         return;
 
+      if (index >= _restoreServices.Count)
+      {
+        cb();
+        return;
+      }
+
       _restoreServices[index].GetData((tag, identifiers) =>
       {
         if (!string.IsNullOrEmpty(tag) && identifiers != null)

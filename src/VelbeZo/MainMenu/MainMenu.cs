@@ -163,7 +163,7 @@ namespace VelbeZo.MainMenu {
 
         private void OnOpenedLocationChange(int value)
         {
-            LockPlay = value > Player.Instance.OpenedLocation;
+            LockPlay = LvSelector.Selected.Level > value;
         }
 
         /// <summary>

@@ -25,11 +25,12 @@ namespace VelbeZo.MainMenu {
 		}
 
 		/// <summary>
-		/// Inserts at the panel's level when the list is already that long, otherwise appends.
+		/// Keeps the list in level order: inserts before the first mask of a higher level, otherwise
+		/// appends.
 		/// </summary>
 		public void Add( LevelPanelMask mask ) {
-			int index = mask.Panel.Level;
-			if (index < _maskList.Count) {
+			int index = _maskList.FindIndex(x => x.Panel.Level > mask.Panel.Level);
+			if (index >= 0) {
 				_maskList.Insert(index, mask);
 			} else {
 				_maskList.Add(mask);

@@ -8,6 +8,7 @@ namespace VelbeZo.Traps
 		public bool IsPlayOnStart = true;
 
 		bool _pause;
+		bool _played;
 
 		public override void Awake()
 		{
@@ -38,19 +39,32 @@ namespace VelbeZo.Traps
 				return;
 			}
 			var isPause = GameplayRoot.Instance.Pause;
-			// Acts only when the pause state changes. Resuming goes through PlayAudioSource.
+			// Acts only when the pause state changes. Resuming a started loop goes through
+			// PlayAudioSource.
 			if(isPause != _pause)
 			{
 				if(isPause)
 				{
 					_audioSource.Pause();
 				}
-				else
+				else if(_played)
 				{
 					PlayAudioSource();
 				}
 				_pause = isPause;
 			}
+		}
+
+		public override void Play()
+		{
+			_played = true;
+			base.Play();
+		}
+
+		public override void Stop()
+		{
+			_played = false;
+			base.Stop();
 		}
 	}
 }

@@ -16,6 +16,11 @@ namespace VelbeZo.Traps
 				return;
 			}
 			var isPause = GameplayRoot.Instance.Pause;
+			// A one-shot that has ended while running is not replayed on a later resume.
+			if(!isPause && !_pause && !_audioSource.isPlaying)
+			{
+				_played = false;
+			}
 			if(isPause != _pause)
 			{
 				if(isPause)

@@ -98,10 +98,10 @@ namespace VelbeZo.Gameplay.Generator
                 // Locations past 3 use the fourth limit, so LevelLimits needs at least 4 entries.
                 int playedLocation = Mathf.Min(Player.Instance.PlayedLocation, 3);
                 LevelLimit lim = LevelLimits[ playedLocation ];
-                // The level grows by 0.5 per placed trap, above the location minimum, and is
-                // capped by lim.Max and by 10. For example, with Min 1, Max 3 and 8 traps, it is 1
-                // + 3 = 4.
-                return lim.Min + Mathf.Min(_trapIndex * 0.5f, lim.Max, 10f);
+                // The level grows by LevelMultiplier (0.5 by default) per placed trap, above the
+                // location minimum, and is capped by lim.Max and by 10. For example, with Min 1,
+                // Max 3 and 8 traps, it is 1 + 3 = 4.
+                return lim.Min + Mathf.Min(_trapIndex * LevelMultiplier, lim.Max, 10f);
             }
         }
     }

@@ -24,9 +24,7 @@ namespace VelbeZo.Gameplay.Generator
 			var list = new System.Collections.Generic.List<GameObject>(count);
 			for (int i = 0; i < count; i++)
 			{
-				// Next(Count - 1) never returns the last index, so the last item is never picked
-				// here.
-				int random = Help.Random.Next(data.Count - 1);
+				int random = Help.Random.Next(data.Count);
 				list.Add(data[random].Prefab);
 			}
 
@@ -51,9 +49,7 @@ namespace VelbeZo.Gameplay.Generator
 
 			// first
 			{
-				// This draw also never picks the last item, while the later draws below include
-				// it.
-				int random = Help.Random.Next(items.Count - 1);
+				int random = Help.Random.Next(items.Count);
 				list.Add(items[random].Prefab);
 			}
 

@@ -60,6 +60,8 @@ namespace Hive.Market.UI.Handlers
         return;        
       }
 
+      // A load started before the last one ended replaces its indicator.
+      Ext.SafeDestroy(_indicator);
       _indicator = UIWaitingIndicator.Create(ViewParent.gameObject);     
       _indicator.Color = Color;
     }
