@@ -5,9 +5,9 @@ public class FotoRoot : MonoBehaviour
 
 	public GameObject		FotoItemPrefab;
 
-	public void Init(bool isRecord) {
+	public void Init(bool isNewRecord) {
 		// The static photo is shown only without a new record.
-		if (!isRecord) {
+		if (!isNewRecord) {
 			FotoItem.ShowUI(transform, FotoItemPrefab);
 		}
 	}

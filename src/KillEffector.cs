@@ -58,9 +58,9 @@ public class KillEffector
       // BurnColor.
       RunImpact(root);
 
-      var spriteMess = new List<SpriteMesh>(18);
-      ViewTrm.GetComponentsInChildren(spriteMess);
-      foreach (SpriteMesh spriteMesh in spriteMess)
+      var spriteMeshes = new List<SpriteMesh>(18);
+      ViewTrm.GetComponentsInChildren(spriteMeshes);
+      foreach (SpriteMesh spriteMesh in spriteMeshes)
       {
          spriteMesh.Color = BurnColor;
       }

@@ -68,10 +68,10 @@ public class NotificationPool : MonoBehaviour {
 		// Only one notification is on screen at a time; the coroutine releases the next.
 		_showed = true;
 
-		Notification not = _pool.Dequeue();
-		not.Show();
+		Notification notification = _pool.Dequeue();
+		notification.Show();
 
-		StartCoroutine(ShowNext(not));
+		StartCoroutine(ShowNext(notification));
 	}
 
 	IEnumerator ShowNext(Notification notification) {

@@ -76,7 +76,7 @@ public sealed class Player : PlayerData
 			var lastValue = BugCoins;
 			
 			value = Math.Max(0, value);
-			var deltaHA = value - _bugCoins.GetValue();
+			var delta = value - _bugCoins.GetValue();
 			
 			if(_bugCoins.SetValue(value))
 			{
@@ -84,7 +84,7 @@ public sealed class Player : PlayerData
 				// spending.
 				BugCoinsLastAddedCount = value - lastValue;
 
-				VelbeZo.Analytics.DesignEventGetHC2(deltaHA);
+				VelbeZo.Analytics.DesignEventGetHC2(delta);
 
 				if (OnBugCoinsChange != null)
 					OnBugCoinsChange(value);
@@ -211,10 +211,10 @@ public sealed class Player : PlayerData
 			get { return this.GetOrCreate(index).GetValue(); }
 			set
 			{
-				var value2 = GetOrCreate(index);
+				var record = GetOrCreate(index);
 				
-				if(value > value2.GetValue())
-					value2.SetValue(value);
+				if(value > record.GetValue())
+					record.SetValue(value);
 			}
 		}
 
@@ -578,8 +578,8 @@ public sealed class Player : PlayerData
 			_items = new List<MadeBeetleItem>(_data.Count);
 			for(var i = 0; i < _data.Count; i++)
 			{
-				var obj = _data[i] as Hive.Json.JsonObject;
-				_items.Add(new MadeBeetleItem(obj));
+				var itemData = _data[i] as Hive.Json.JsonObject;
+				_items.Add(new MadeBeetleItem(itemData));
 			}
 		}
 

@@ -156,10 +156,10 @@ public abstract class PlayerControl : MonoBehaviour
 
       Achievements.DieXTimes.Value++;
       // Meters are scaled by 100 before truncation, e.g. 12.345 m gives 1234.
-      var metersInPointsInWholeMeters = (int)(meters * 100);
+      var scaledMeters = (int)(meters * 100);
 
-      Achievements.CrawlXMetersOnLevel[location].Value += metersInPointsInWholeMeters;
-      Achievements.UpdateCrawlByName(metersInPointsInWholeMeters);
+      Achievements.CrawlXMetersOnLevel[location].Value += scaledMeters;
+      Achievements.UpdateCrawlByName(scaledMeters);
 
       Achievements.UpdateDieByName();
 

@@ -27,10 +27,10 @@ public class RandomBugView : MonoBehaviour
       Message.Text = string.Format("({0})", item.Name);
 
 
-      var obj = Instantiate(item.Prefab, View);
-      obj.name = item.Id;
+      var bugView = Instantiate(item.Prefab, View);
+      bugView.name = item.Id;
 
-      var rt = obj.GetComponent<RectTransform>();
+      var rt = bugView.GetComponent<RectTransform>();
       var anim = rt.GetComponent<Animator>();
       anim.Play("Idle");
       rt.localPosition = Vector3.zero;

@@ -7,14 +7,14 @@ public class RecordLabel : MonoBehaviour
     private void Start()
     {
         Player plr = Player.Instance;
-        int level = plr.Records[plr.PlayedLocation];
+        int record = plr.Records[plr.PlayedLocation];
 
-        Label.Text = Player.RecordList.ToTextMeters(level);
+        Label.Text = Player.RecordList.ToTextMeters(record);
 
         // The record height in level units is used directly as the marker's y position. A record
         // of 0 hides the marker.
-        transform.localPosition = new Vector3(0, level, transform.localPosition.z);
-        if (level == 0)
+        transform.localPosition = new Vector3(0, record, transform.localPosition.z);
+        if (record == 0)
             gameObject.SetActive(false);
     }
 }

@@ -45,7 +45,7 @@ public class Screenshoter : MonoBehaviour
         renderTex.hideFlags = HideFlags.DontSave;
         cam.targetTexture = renderTex;
         // The previous active target is restored later, so other rendering is unaffected.
-        var def = RenderTexture.active;
+        var previousActive = RenderTexture.active;
         RenderTexture.active = renderTex;
         // The camera is enabled only for this manual Render and is left disabled.
         cam.enabled = true;
@@ -57,7 +57,7 @@ public class Screenshoter : MonoBehaviour
         t.Apply();
         cam.targetTexture = null;
         cam.enabled = false;
-        RenderTexture.active = def;
+        RenderTexture.active = previousActive;
         renderTex.SafeDestroy();
 
         // Replacing the texture destroys the old one, so any reference to the previous Texture

@@ -23,14 +23,14 @@ public class StackFitter : LayoutGroup
     {
         if (Background == null) return;
 
-        float taglineHeight = 0;
+        float childrenHeight = 0;
 
         for (int i = 0; i < rectChildren.Count; i++)
         {
-            taglineHeight += rectChildren[i].rect.size.y;
+            childrenHeight += rectChildren[i].rect.size.y;
         }
 
-        this.Background.sizeDelta = new Vector2(Background.sizeDelta.x, taglineHeight + rectTransform.rect.height);
+        this.Background.sizeDelta = new Vector2(Background.sizeDelta.x, childrenHeight + rectTransform.rect.height);
     }
 
 

@@ -52,14 +52,14 @@ public class TrapsLibrary : ScriptableObject
 	{
 		// Scales rnd in [0,1) to a point on the weight total and walks the running sums to find
 		// that point.
-		float cnt = rnd * _weightSum;
+		float rndValue = rnd * _weightSum;
 
 		int i = 0;
 		float sum = 0;
 		for (; i < _data.Count; i++)
 		{
 			sum += _data[i].Weight;
-			if (cnt < sum)
+			if (rndValue < sum)
 			{
 				return _data[i].Prefab;
 			}
@@ -70,7 +70,7 @@ public class TrapsLibrary : ScriptableObject
             Debug.LogError("_data == null");
         }
 
-        Debug.LogErrorFormat("trap not found! weightSum:{0}, rndValue:{1}, _data.Count:{2}", _weightSum, cnt, _data.Count);
+        Debug.LogErrorFormat("trap not found! weightSum:{0}, rndValue:{1}, _data.Count:{2}", _weightSum, rndValue, _data.Count);
 
 		// This fallback is reached when _weightSum is larger than the real total. With no data it
 		// throws.

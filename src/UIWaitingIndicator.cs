@@ -40,7 +40,7 @@ public class UIWaitingIndicator : MonoBehaviourWrapper
     float offsetY = 15;
     float time = 1.0f;
     float passedTime = 0.1f;
-    Vector3 localPositon = new Vector3(-stepX * (DotsCount - 1) / 2, 0, 0);
+    Vector3 localPosition = new Vector3(-stepX * (DotsCount - 1) / 2, 0, 0);
     
     for (int i = 0; i < _dots.Length; ++i)
     {           
@@ -53,10 +53,10 @@ public class UIWaitingIndicator : MonoBehaviourWrapper
 
       dot.transform.parent = transform;
       dot.transform.localScale = Vector3.one;
-      dot.transform.localPosition = localPositon;
+      dot.transform.localPosition = localPosition;
       _dots[i] = dot;
 
-      localPositon.x += stepX;
+      localPosition.x += stepX;
 
       _dots[i].RunTween(                
                 new RepeatForever(

@@ -61,14 +61,14 @@ namespace Collection
 
 		int FillMadeBugs()
 		{
-			var beetleLib = new List<MadeBeetleItem>(Player.Instance.MadeBugs.All);
-			for(var i = 0; i < beetleLib.Count; i++)
+			var madeBugs = new List<MadeBeetleItem>(Player.Instance.MadeBugs.All);
+			for(var i = 0; i < madeBugs.Count; i++)
 			{
 				var bug = Instantiate(MadeBeetleCell, Grid);
 				var item = bug.GetComponent<MadeBeetleCell>();
-				item.Init(beetleLib[i], SelectedMark);
+				item.Init(madeBugs[i], SelectedMark);
 			}
-			return beetleLib.Count;
+			return madeBugs.Count;
 		}
 	}
 }

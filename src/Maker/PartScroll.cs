@@ -15,21 +15,21 @@ namespace Maker {
 		}
 
 		/// <summary>
-		/// c is the starting page. currentItem becomes the item on page c, counting only entries
+		/// currentItem becomes the item on the starting page, counting only entries
 		/// that have a prefab.
 		/// </summary>
 		public void Init() {
-			var c = 0;
+			var startPage = 0;
 			
 			PartItem currentItem = null;
 			var pageCount = 0;
 		
-			PartItem[] prefabs = PartsLib.Instance.Get(Type);
-			// Holds prefabs[0] until the first change, even if that entry has no prefab.
-			_currentItem = prefabs[0];
+			PartItem[] items = PartsLib.Instance.Get(Type);
+			// Holds items[0] until the first change, even if that entry has no prefab.
+			_currentItem = items[0];
 		
-			foreach (PartItem prefab in prefabs) {
-				GameObject prefabValue = prefab.Prefab;
+			foreach (PartItem partItem in items) {
+				GameObject prefabValue = partItem.Prefab;
 				// Entries without a prefab get no page, so page numbers can differ from array
 				// indexes.
 				if (prefabValue == null) {
@@ -49,10 +49,10 @@ namespace Maker {
 				var part = go.AddComponent<Part>();
 				part.Type = Type;
 				part.Prefab = prefabValue;
-				part.Item = prefab;
+				part.Item = partItem;
      
-				if (pageCount == c) {
-					currentItem = prefab;
+				if (pageCount == startPage) {
+					currentItem = partItem;
 				}
 
 				pageCount++;
@@ -69,11 +69,11 @@ namespace Maker {
 			);
 		
 			Scroll.PageCount = pageCount;
-			// StartedPage is one above the zero-based page c.
-			Scroll.StartedPage = c + 1;
+			// StartedPage is one above the zero-based startPage.
+			Scroll.StartedPage = startPage + 1;
 			Scroll.Rebuild();
 
-			StartCoroutine(WaitInitAndChanged(c, currentItem));
+			StartCoroutine(WaitInitAndChanged(startPage, currentItem));
 		}
 
 		/// <summary>

@@ -43,10 +43,10 @@ namespace MarketUI
         }
         else
         {
-          var timeOutTime = _player.DoubleCoins.X2EndTime - System.DateTime.UtcNow;
+          var timeLeft = _player.DoubleCoins.X2EndTime - System.DateTime.UtcNow;
 
-          int h = Mathf.Max(timeOutTime.Hours, 0);
-          int m = Mathf.Max(timeOutTime.Minutes, 0);
+          int h = Mathf.Max(timeLeft.Hours, 0);
+          int m = Mathf.Max(timeLeft.Minutes, 0);
           Label.Text = string.Format("time: {0:00}:{1:00}", h, m);
         }
       }

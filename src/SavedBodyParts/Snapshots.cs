@@ -184,8 +184,8 @@ namespace SavedBodyParts
             for (int i = 0; i < t.childCount; i++)
             {
                GameObject child = t.GetChild(i).gameObject;
-               var sprite = child.GetComponent<MeshRenderer>();
-               if (sprite != null && sprite.isVisible)
+               var meshRenderer = child.GetComponent<MeshRenderer>();
+               if (meshRenderer != null && meshRenderer.isVisible)
                {
                   var save = new BodySave(child);
                   _parts.Add(save);

@@ -36,24 +36,24 @@ namespace VelbeZo
 
         private static BeetleItem GetRandom()
         {
-            int количество_открытых = _player.Bugs.Unlocked.Count;
-            int количество_созданных = _player.MadeBugs.Count;
+            int unlockedCount = _player.Bugs.Unlocked.Count;
+            int madeCount = _player.MadeBugs.Count;
             // This is the share of unlocked bugs among unlocked plus made ones. For example, 3
             // unlocked and 1 made gives 0.75. With both counts at 0 it is NaN, so the comparison
             // fails and the made branch is taken.
-            float вероятность_открытого = количество_открытых / (float)(количество_открытых + количество_созданных);
+            float unlockedChance = unlockedCount / (float)(unlockedCount + madeCount);
 
-            float случайность = (float)Help.Random.NextDouble();
-            if (случайность < вероятность_открытого)
+            float roll = (float)Help.Random.NextDouble();
+            if (roll < unlockedChance)
             {
-                int случайный_id = Help.Random.Next(количество_открытых);
-                string открытый_id = _player.Bugs.Unlocked[случайный_id];
-                return BeetleLib.Instance.Get(открытый_id);
+                int index = Help.Random.Next(unlockedCount);
+                string unlockedId = _player.Bugs.Unlocked[index];
+                return BeetleLib.Instance.Get(unlockedId);
             }
             else
             {
-                int случайный_id = Help.Random.Next(количество_созданных);
-                return _player.MadeBugs[случайный_id];
+                int index = Help.Random.Next(madeCount);
+                return _player.MadeBugs[index];
             }
         }
 

@@ -168,18 +168,18 @@ namespace VelbeZo {
 						}
 						// Unrecognised results, including CANCELED, leave cb null. If the bundle
 						// does not show, the rate dialog appears instead.
-						Action cb1 = () =>
+						Action showBundleOrRate = () =>
 						{
-							bool r = Player.Instance.Bundle.Show(cb);
-							if (!r)
+							bool bundleShown = Player.Instance.Bundle.Show(cb);
+							if (!bundleShown)
 								Hive.NativeDialogs.RateDialog.Show();
 						};
-						// When a first free bug is pending, that flow replaces cb1 entirely;
-						// otherwise cb1 runs.
+						// When a first free bug is pending, that flow replaces showBundleOrRate entirely;
+						// otherwise showBundleOrRate runs.
 						MainMenu.MainMenu.OpenFirstBugOrSwitchScene(
 							new ImmediateSceneTransition(this.gameObject.scene),
 							true,
-							cb1);
+							showBundleOrRate);
                     },
                     cancel: "CANCELED",
                     onPopup:(scene) =>

@@ -76,18 +76,18 @@ namespace VelbeZo.Gameplay
             // Locked starts as a copy of every item, and each matched item moves over to unlocked.
             locked = new List<PrefabBeetleItem>(_items);
 
-            List<string> список_незарытых_id_жуков = new List<string>(Player.Instance.Bugs.Unlocked);
+            List<string> unlockedIds = new List<string>(Player.Instance.Bugs.Unlocked);
             for (int i = 0; i < _items.Count; i++)
             {
                 var bug = _items[i];
-                if (список_незарытых_id_жуков.Contains(bug.Id))
+                if (unlockedIds.Contains(bug.Id))
                 {
                     unlocked.Add(bug);
                     locked.Remove(bug);
                     // Each matched id is removed so that the loop can stop once every unlocked id
                     // has been found.
-                    список_незарытых_id_жуков.Remove(bug.Id);
-                    if (список_незарытых_id_жуков.Count == 0)
+                    unlockedIds.Remove(bug.Id);
+                    if (unlockedIds.Count == 0)
                         break;
                 }
             }
@@ -109,20 +109,20 @@ namespace VelbeZo.Gameplay
 
             var bugCol = Player.Instance.Bugs;
             var spec = bugCol.Spec;
-            var available_bugs = 
+            var availableBugs = 
                 spec.Count == 0
                 ? new List<PrefabBeetleItem>(_items)
                 : new List<PrefabBeetleItem>(_items.Where(bug => !spec.Contains(bug.Id)));
 
             // "Ladybug" is taken out of the draw, so it is never the bug that this opens.
-            PrefabBeetleItem firstBug = available_bugs.Find(x => x.Name == "Ladybug");
+            PrefabBeetleItem firstBug = availableBugs.Find(x => x.Name == "Ladybug");
             if (firstBug != null)
             {
-                available_bugs.Remove(firstBug);
+                availableBugs.Remove(firstBug);
             }
 
-            var weigth_sum = WeightSum(available_bugs);
-            item = GetRandomViaWeight(available_bugs, weigth_sum);
+            var weightSum = WeightSum(availableBugs);
+            item = GetRandomViaWeight(availableBugs, weightSum);
             bugCol.Unlock(item.Id);
 
             Player.Instance.UsedBeetleId = item.Id;
@@ -150,11 +150,11 @@ namespace VelbeZo.Gameplay
             // rnd lies in [0, sum); the first item whose running total goes above rnd wins.
             float rnd = (float)Help.Random.NextDouble() * sumWeight;
 
-            float count = 0;
+            float sum = 0;
             for (int i = 0; i < items.Count; i++)
             {
-                count += GetWeight(items[i]);
-                if (rnd < count)
+                sum += GetWeight(items[i]);
+                if (rnd < sum)
                 {
                     return items[i];
                 }

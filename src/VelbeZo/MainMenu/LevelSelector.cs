@@ -79,9 +79,9 @@ namespace VelbeZo.MainMenu {
 			// Set one above the zero-based location index, as PartScroll does. For example,
 			// PlayedLocation 0 gives 1. With the limit message on, it targets the location after
 			// the opened one.
-			int playerLoc = p.KeyLimitMessage.State ? p.OpenedLocation + 2 : p.PlayedLocation + 1;
+			int startedPage = p.KeyLimitMessage.State ? p.OpenedLocation + 2 : p.PlayedLocation + 1;
 
-			ps.StartedPage = playerLoc;
+			ps.StartedPage = startedPage;
 
 			ps.Rebuild();
 

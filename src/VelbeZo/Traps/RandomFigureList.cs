@@ -41,13 +41,13 @@ namespace VelbeZo.Traps
 				Ext.SafeDestroy(t.GetChild(i).gameObject);
 			}
 
-			var rand = Help.Random.Next(Items.Count);
+			var index = Help.Random.Next(Items.Count);
 			// Speed and figure are taken from the same entry.
-			DrivenParameter.Value = Items[rand].Speed;
-			var item = Instantiate(Items[rand].Figure, t);
-			var itemTr = item.transform;
-			itemTr.localScale = Vector3.one;
-			itemTr.localPosition = Vector3.zero;
+			DrivenParameter.Value = Items[index].Speed;
+			var figure = Instantiate(Items[index].Figure, t);
+			var figureTr = figure.transform;
+			figureTr.localScale = Vector3.one;
+			figureTr.localPosition = Vector3.zero;
 		}
 	}
 }

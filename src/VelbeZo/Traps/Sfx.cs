@@ -56,10 +56,10 @@ namespace VelbeZo.Traps
 			_audioSource.SetCustomCurve(AudioSourceCurveType.CustomRolloff, Rolloff);
 
 			// Uses the first matching group. If none match, the source keeps its default output.
-			var mixers = SoundManager.Instance.Mixer.FindMatchingGroups("Master/SFX/Effects");
-			if(mixers != null && mixers.Length > 0)
+			var groups = SoundManager.Instance.Mixer.FindMatchingGroups("Master/SFX/Effects");
+			if(groups != null && groups.Length > 0)
 			{
-				_audioSource.outputAudioMixerGroup = mixers[0];
+				_audioSource.outputAudioMixerGroup = groups[0];
 			}
 		}
 

@@ -28,17 +28,17 @@ namespace VelbeZo.Gameplay.Generator
 		public void Next(RectTransform trapTrm)
 		{
 			bool spawn;
-			bool spawkKey = false;
+			bool spawnKey = false;
 
 			switch (ActiveState)
 			{
 				case State.Default:
 					{
-						float ранд = (float)Help.Random.NextDouble();
-						spawn = ранд <= COIN_DICE_KOEF;
+						float rnd = (float)Help.Random.NextDouble();
+						spawn = rnd <= COIN_DICE_KOEF;
                         // Both rolls use the same random value. Any value of 0.07 or below at the
                         // first location passes both, and the key wins.
-                        spawkKey = ранд <= KEY_DICE_KOEF[Player.Instance.PlayedLocation];
+                        spawnKey = rnd <= KEY_DICE_KOEF[Player.Instance.PlayedLocation];
 						break;
 					}
 				case State.AlwaysGenerate:
@@ -52,13 +52,13 @@ namespace VelbeZo.Gameplay.Generator
                     break;
 			}
 			
-			if (spawn || spawkKey)
+			if (spawn || spawnKey)
 			{
-				var coin = spawkKey ? Key.Instanstiate(trapTrm) : Coin.Instanstiate(trapTrm, Player.Instance.PlayedLocation + 1);
-				RectTransform coinTrm = coin.transform as RectTransform;
+				var pickup = spawnKey ? Key.Instanstiate(trapTrm) : Coin.Instanstiate(trapTrm, Player.Instance.PlayedLocation + 1);
+				RectTransform pickupTrm = pickup.transform as RectTransform;
 				// The pickup is pinned to the top centre of the trap.
-				coinTrm.anchorMax = coinTrm.anchorMin = new Vector2(0.5f, 1);
-				coinTrm.anchoredPosition = Vector3.zero;
+				pickupTrm.anchorMax = pickupTrm.anchorMin = new Vector2(0.5f, 1);
+				pickupTrm.anchoredPosition = Vector3.zero;
 			}
 		}
     }

@@ -99,16 +99,16 @@ namespace VelbeZo.Gameplay.Generator
 			for (int i = 1; i < count; i++)
 			{
 				int attempt = 10;
-				GameObject prefab2;
+				GameObject nextPrefab;
 				do
 				{
 					rnd = (float)Help.Random.NextDouble();
-					prefab2 = lib.Get(rnd);
+					nextPrefab = lib.Get(rnd);
 					attempt--;
 				}
-				while (list[list.Count - 1] == prefab2 && attempt > 0);
+				while (list[list.Count - 1] == nextPrefab && attempt > 0);
 
-				list.Add(prefab2);
+				list.Add(nextPrefab);
 			}
 
 			return list.ToArray();
