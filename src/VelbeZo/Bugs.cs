@@ -28,9 +28,7 @@ namespace VelbeZo
                     return _player.MadeBugs.GetUsed();
                 }
 
-                string id = _player.UsedBeetleId;
-                var beetle = BeetleLib.Instance.Get(id);
-                return beetle;
+                return BeetleLib.Instance.Get(_player.UsedBeetleId);
             }
         }
 

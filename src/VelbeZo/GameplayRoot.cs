@@ -118,7 +118,6 @@ namespace VelbeZo {
 						Pause = false;
 						_pauseDialogActive = false;
 
-						SceneManager manager = SceneManager.Instance;
 						switch(res) {
 							case "Exit":
 								Exit();
@@ -148,8 +147,6 @@ namespace VelbeZo {
 						IsNewRecord = isNewRecord
                     },
 					(dialog, res) => {
-						SceneManager manager = SceneManager.Instance;
-
 						Action cb = null;
 
 						switch(res) {

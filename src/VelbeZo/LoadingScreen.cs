@@ -64,8 +64,8 @@ namespace VelbeZo {
             protected override float Duration { get { return 0.6f; } }
 
             protected override void Run(RootObject root) {
-                // Cast through object; the root must be a LoadingScreen.
-                LoadingScreen screen = (LoadingScreen)(object)root;
+                // The root must be a LoadingScreen.
+                LoadingScreen screen = (LoadingScreen)root;
 
                 RectTransform logo = screen.Logo;
                 logo.gameObject.SetActive(true);
@@ -92,7 +92,7 @@ namespace VelbeZo {
             protected override float Duration { get { return 0.6f; } }
 
             protected override void Run(RootObject root) {
-                LoadingScreen screen = (LoadingScreen)(object)root;
+                LoadingScreen screen = (LoadingScreen)root;
 
                 RectTransform logo = screen.Logo;
                 logo.gameObject.SetActive(true);
