@@ -38,10 +38,9 @@ public static class Achievements
         {
             if (_dieXTimes == null)
             {
-                // Three tiers keyed by target value; the middle target reuses CRAWL_KOEF, so it
-                // equals 100 deaths.
+                // Three tiers keyed by target value.
                 _dieXTimes = new DescripAchievementGroup(
-                new int[] { 10, CRAWL_KOEF, 666 },
+                new int[] { 10, 100, 666 },
                 "Die {0} times",
                 "Die{0}",
                 new string[] { "CgkI8JKTh7sGEAIQEw",
@@ -99,9 +98,9 @@ public static class Achievements
       {
         if (_crawlXMetersOnLevel == null)
         {
-          // Four groups, one per style; this requires StyleLib to hold at least four styles,
-          // otherwise the indexer throws.
-          _crawlXMetersOnLevel = new DescripAchievementGroup[4];
+          // One group per location, named after its style; this requires StyleLib to hold at
+          // least four styles, otherwise the indexer throws.
+          _crawlXMetersOnLevel = new DescripAchievementGroup[Player.LOCATIONS_COUNT];
           string[][] googleNames = 
             {
                 new string[] {"CgkI8JKTh7sGEAIQAQ", "CgkI8JKTh7sGEAIQAg", "CgkI8JKTh7sGEAIQAw"},
@@ -109,7 +108,7 @@ public static class Achievements
                 new string[] {"CgkI8JKTh7sGEAIQBw", "CgkI8JKTh7sGEAIQCA", "CgkI8JKTh7sGEAIQCQ"},
                 new string[] {"CgkI8JKTh7sGEAIQCg", "CgkI8JKTh7sGEAIQCw", "CgkI8JKTh7sGEAIQDA"}
             };
-          for (int i = 0; i < 4; i++)
+          for (int i = 0; i < Player.LOCATIONS_COUNT; i++)
           {
             string styleName = Styles.StyleLib.Instance.GetStyles()[i].Name;
             // Title is formatted twice: the style name is filled in now, and "{0}" is left for the
@@ -264,13 +263,11 @@ public class DescripAchievement : Hive.GameCenter.Achievement
     /// </summary>
     public static DescripAchievement Create(string titleKey, string idSuffix, string googlePlayId, int minValue, int maxValue, int koef = 1)
     {
-        string googleId = null;
-        googleId = googlePlayId;
         return new DescripAchievement(
             idSuffix,
             titleKey,
             "Achievements." + idSuffix,
-            googleId,
+            googlePlayId,
             minValue,
             maxValue,
             koef

@@ -36,7 +36,7 @@ public class FotoItem : MonoBehaviour {
 	public void MoveTo(Transform t) {
 		transform.StopAllTweens();
 		transform.RunTween(new EaseExponentialOut(new Union(
-			new ScaleTo(1.0f, 1.0f, Axes.XYZ),
+			new ScaleTo(1.0f, MOVE_TIME, Axes.XYZ),
 			new RotationTo(t.localRotation.eulerAngles, MOVE_TIME, RotationDirection.CW, Space.Self, Axes.XYZ),
 			new PositionTo(t.position.x, t.position.y, transform.position.z, MOVE_TIME, Space.World, Axes.XYZ)
 		)));

@@ -132,7 +132,7 @@ public abstract class PlayerControl : MonoBehaviour
 
       _killed = true;
 
-      const float HIDE_POPUP_DELAY = 2f;
+      const float FAIL_DIALOG_DELAY = 2f;
 
       KillEffector.Run(t, ViewTrm);
       PlayHitSfx(t);
@@ -156,7 +156,7 @@ public abstract class PlayerControl : MonoBehaviour
 
       Achievements.DieXTimes.Value++;
       // Meters are scaled by 100 before truncation, e.g. 12.345 m gives 1234.
-      var scaledMeters = (int)(meters * 100);
+      var scaledMeters = (int)(meters * Achievements.CRAWL_KOEF);
 
       Achievements.CrawlXMetersOnLevel[location].Value += scaledMeters;
       Achievements.UpdateCrawlByName(scaledMeters);
@@ -172,7 +172,7 @@ public abstract class PlayerControl : MonoBehaviour
 
       // Shows the fail screen after a 2 s delay so the death effects can play first.
       this.RunTween(new Sequence(
-      new Delay(HIDE_POPUP_DELAY),
+      new Delay(FAIL_DIALOG_DELAY),
       new InvokeAction(delegate()
       {
          FindObjectOfType<GameplayRoot>().Fail(lengthInPoints, isNewRecord);

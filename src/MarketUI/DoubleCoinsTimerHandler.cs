@@ -32,7 +32,7 @@ namespace MarketUI
       StartCoroutine(Rebuild());
     }
 
-    const int TIMED_DEFAULT_MINUTES = 25;
+    const int TIMED_DEFAULT_MINUTES = Player.CachedDoubleCoins.PERIOD_MIN;
     public void SetMessage()
     {
       if (!_player.DoubleCoins.IsForeverActive)

@@ -31,7 +31,7 @@ namespace VelbeZo.MainMenu {
 		private void Start() {
 			LevelPreviewScreen.LoadIfNeed();
 
-			const int count = 4;
+			const int count = Player.LOCATIONS_COUNT;
 
 			var ps = GetComponent<PageScroll>();
 			ps.PageCount = count;

@@ -105,7 +105,7 @@ namespace VelbeZo.Traps
 		void Start()
 		{
 			_timer = 0;
-			InitControlsDictionary();
+			InitControls();
 			// AddComponent also adds the BoxCollider2D and scaler that TrapActivator requires, if
 			// they are missing.
 			gameObject.AddComponent<TrapActivator>().Init();
@@ -162,7 +162,7 @@ namespace VelbeZo.Traps
 			Rebuild();
 		}
 
-		void InitControlsDictionary()
+		void InitControls()
 		{
 			var controls = transform.GetComponentsInChildren<TrapControl>();
 			// Controls are captured once at Start, so children added later are not rebuilt.

@@ -22,7 +22,7 @@ namespace VelbeZo.Traps
 			}
 		}
 
-		bool _pool;
+		bool _pooled;
 
 		const string TRIGGER_LAYER = "TrapActivator";
 
@@ -34,11 +34,11 @@ namespace VelbeZo.Traps
 		void OnTriggerStay2D(Collider2D collision)
 		{
 			// Reports the trap to LevelManager once and ignores later contacts.
-			if(_pool)
+			if(_pooled)
 			{
 				return;
 			}
-			_pool = true;
+			_pooled = true;
 			var level = FindObjectOfType<LevelManager>();
 			if(level != null)
 			{
