@@ -35,7 +35,7 @@ public class CrossPromoBannerService : Hive.Cms.HiveCmsService
     }
 
     /// <summary>
-    /// This builds the banner list from cached local data and then picks the first banner. Updates
+    /// This builds the banner list from cached local data and then picks one with NextBanner. Updates
     /// run asynchronously.
     /// </summary>
     protected override void Configure()

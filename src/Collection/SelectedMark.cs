@@ -37,7 +37,7 @@ namespace Collection {
 		}
 
 		/// <summary>
-		/// Only beetle cells have a delete button; other cells and null are ignored.
+		/// Only made bug cells have a delete button; other cells and null are ignored.
 		/// </summary>
 		void UpdateCellDeleteButton(Cell target, bool active) {
 			var beetle = target as MadeBeetleCell;

@@ -9,8 +9,7 @@ namespace Styles
 
 		public void Run(Style style)
 		{
-			// Includes inactive children only if they are active; GetComponentsInChildren skips
-			// inactive ones by default.
+			// Inactive children are skipped; GetComponentsInChildren leaves them out by default.
 			Styler[] scripts = gameObject.GetComponentsInChildren<Styler> ();
 			foreach (var script in scripts)
 				ExecuteEvents.Execute<IStyleChangeHandler>(

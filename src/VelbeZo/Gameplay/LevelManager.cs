@@ -11,11 +11,11 @@ namespace VelbeZo.Gameplay
 	{
 		private TrapGenerator _generator;
 		private RectTransform rectTransform;
-		private List<Traps.Trap> _pool;
 		/// <summary>
 		/// Hidden traps are destroyed on the next Update, and their heights are added to this rect
 		/// so the layout does not jump.
 		/// </summary>
+		private List<Traps.Trap> _pool;
 		const int CLEAR_POOL_LIMIT = 0;
 
 		private void Start()

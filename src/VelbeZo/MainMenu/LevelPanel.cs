@@ -14,7 +14,7 @@ namespace VelbeZo.MainMenu {
 		public GameObject LockPanel;
 
 		/// <summary>
-		/// Only this setter toggles LockPanel. Unlock writes the field directly and leaves the
+		/// The setter toggles LockPanel with the flag. Unlock writes the field directly and leaves the
 		/// panel as it is.
 		/// </summary>
 		public bool Locked {
