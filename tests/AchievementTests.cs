@@ -5,7 +5,7 @@ using VelbeZo.UI.Achievements;
 using Xunit;
 using Engine = UnityEngine.SceneManagement.SceneManager;
 
-// Job 9: achievements, their messages and their screen.
+// Achievements, their messages and their screen.
 public class AchievementTests : World
 {
     readonly List<string> _shown = new List<string>();

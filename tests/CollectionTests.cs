@@ -7,7 +7,7 @@ using UnityExtensions;
 using VelbeZo.UI.Collection;
 using Xunit;
 
-// Job 7: the bug collection, its cells and the free bug.
+// The bug collection, its cells and the free bug.
 public class CollectionTests : World
 {
     CollectionScreen _screen;

@@ -8,7 +8,7 @@ using UnityEngine.UI;
 using VelbeZo;
 using Xunit;
 
-// Job 12: cross-promo banners and the game config through the CMS, served from a file:// backend folder.
+// Cross-promo banners and the game config through the CMS, served from a file:// backend folder.
 public class CrossPromoTests : World, IDisposable
 {
     readonly string _remote;

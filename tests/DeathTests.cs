@@ -7,7 +7,7 @@ using VelbeZo;
 using VelbeZo.Gameplay;
 using Xunit;
 
-// Jobs 5, 13 and 16: death, the fail dialog, body snapshots and the record photo.
+// Death, the fail dialog, body snapshots and the record photo.
 public class DeathTests : World
 {
     RectTransform _bug, _bodies, _saved;
@@ -98,7 +98,7 @@ public class DeathTests : World
 
     static int Rated { get { return Hive.NativeDialogs.RateDialog.ShownCount; } }
 
-    // Job 5 (with the record photo of job 16): a hit kills once, the fail dialog shows the run, Restart reloads Gameplay.
+    // A hit kills once (with the record photo), the fail dialog shows the run, Restart reloads Gameplay.
     [Fact]
     public void HitOpensFailDialogAndRestartReloadsGameplay()
     {
@@ -159,7 +159,7 @@ public class DeathTests : World
         NoErrors();
     }
 
-    // Job 13: the library bug's and a made bug's own parts break off; at most five snapshots, newest last, saved on pause and laid out again after a new launch.
+    // The library bug's and a made bug's own parts break off; at most five snapshots, newest last, saved on pause and laid out again after a new launch.
     [Fact]
     public void SnapshotsCappedAtFiveAndRestoredAfterRelaunch()
     {

@@ -3,7 +3,7 @@ using Hive.Market;
 using UnityEngine;
 using Xunit;
 
-// Job 1: the launch through AppDelegate.
+// The launch through AppDelegate.
 public class LaunchTests : World
 {
     [Fact]

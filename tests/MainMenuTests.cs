@@ -8,7 +8,7 @@ using UnityExtensions;
 using VelbeZo.MainMenu;
 using Xunit;
 
-// Job 3: the main menu pages through the locations, locks the unopened ones and starts a run.
+// The main menu pages through the locations, locks the unopened ones and starts a run.
 public class MainMenuTests : World
 {
     int _opened, _keys;

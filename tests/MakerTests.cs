@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 8: the bug maker, from the collection's creator cell back to the collection.
+// The bug maker, from the collection's creator cell back to the collection.
 public class MakerTests : World
 {
     MakerScreen _maker;

@@ -6,7 +6,7 @@ using UnityEngine;
 using VelbeZo.Gameplay;
 using Xunit;
 
-// Job 2: progress kept in Player, saved by AppDelegate.OnPause and read back by a new launch.
+// Progress kept in Player, saved by AppDelegate.OnPause and read back by a new launch.
 public class ProgressTests : World
 {
     [Fact]

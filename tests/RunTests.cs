@@ -12,7 +12,7 @@ using Xunit;
 using Engine = UnityEngine.SceneManagement.SceneManager;
 using Obj = UnityEngine.Object;
 
-// Jobs 4 and 6: a run in the Gameplay scene, and pausing it.
+// A run in the Gameplay scene, and pausing it.
 public class RunTests : World
 {
     class Dice : System.Random

@@ -9,7 +9,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
 
-// Jobs 10 and 11: the store, purchases, ads, restore and the menu's dialogs.
+// The store, purchases, ads, restore and the menu's dialogs.
 public class StoreTests : World
 {
     ButtonPanel Panel;

@@ -9,7 +9,7 @@ using VelbeZo.Traps.Controls;
 using VelbeZo.Traps.Parameters;
 using Xunit;
 
-// Job 14: traps, their parameters and controls, styles and trap sounds.
+// Traps, their parameters and controls, styles and trap sounds.
 public class TrapTests : World
 {
     class High : System.Random { protected override double Sample() { return 0.99; } }
@@ -24,7 +24,7 @@ public class TrapTests : World
 
     static float Angle(Trap t) { return t.transform.GetChild(0).localRotation.eulerAngles.z; }
 
-    // The job: a saw turns with its timer, twice as fast at level 10; its activator reports it once and the level removes it.
+    // A saw turns with its timer, twice as fast at level 10; its activator reports it once and the level removes it.
     [Fact]
     public void SawTurnsWithTimerFasterByLevelAndIsRemovedOnceReported()
     {

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using Scenes = UnityEngine.SceneManagement.SceneManager;
 
-// Jobs 15 and 17: the debug options' grants, the layout helpers and the small widgets.
+// The debug options' grants, the layout helpers and the small widgets.
 public class WidgetTests : World
 {
     static RectTransform Rect(string name, Transform parent, float w, float h)
