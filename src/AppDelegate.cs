@@ -104,7 +104,7 @@ public class AppDelegate : AppDelegateBase
 
     protected override void OnResume()
     {
-        global::VelbeZo.GameplayRoot gameRoot = global::VelbeZo.GameplayRoot.Instance;
+        VelbeZo.GameplayRoot gameRoot = VelbeZo.GameplayRoot.Instance;
         if (gameRoot != null) gameRoot.ShowPauseDialog();
     }
 
